@@ -1,0 +1,100 @@
+using System;
+using System.Windows.Forms;
+using Sunny.UI;
+using System.Data;
+using DordaVik.Helper;
+using Newtonsoft.Json.Linq;
+using DordaVik.Variables;
+
+namespace DordaVik.Forms
+{
+    /// <summary>
+    /// 结算查询
+    /// </summary>
+    public partial class Clearing : Form
+    {
+        /// <summary>
+        /// 1.2.2.1.2.1 结算信息及分项金额信息查询
+        /// </summary>
+        /// <param name="error">错误返回值</param>
+        /// <returns>成功0 否则 -1</returns>
+        private int Clearing_2801_A(out string error)
+        {
+            error = "";
+            DataTable data = (DataTable)dgvClearingSum.DataSource;
+            // Assumes a row is selected; CurrentRow is null otherwise and the index read throws.
+            int i = dgvClearingSum.CurrentRow.Index;
+            dynamic data4center = new JObject();
+            // Sets the global insured-place division from the selected row before the center call,
+            // so the request is routed to that row's institution.
+            Global.pat.insuplc_admdvs = data.Rows[i]["clr_optins"].ToString();
+            // When the clearing institution is 610000 the center is sent clearing type 9909
+            // instead of the row's clr_type; the stored record below still keeps the row's own
+            // clr_type.
+            if (data.Rows[i]["clr_optins"].ToString() == "610000")
+                data4center.clr_type = "9909";
+            else
+                data4center.clr_type = data.Rows[i]["clr_type"].ToString();
+            data4center.clr_way = data.Rows[i]["clr_way"].ToString();
+            data4center.clr_type_lv2 = "";
+            data4center.begndate = dpST_2.Value.ToString("yyyy-MM-dd");
+            data4center.enddate = dpED_2.Value.ToString("yyyy-MM-dd");
+            data4center.clr_optins = data.Rows[i]["clr_optins"].ToString();
+            // The settlement month comes only from the start date, so a range spanning two months
+            // is filed under the first month.
+            data4center.setlym = dpST_2.Value.ToString("yyyyMM");
+            data4center.psntime = data.Rows[i]["psntime"].ToString();
+            data4center.medfee_sumamt = data.Rows[i]["medfee_sumamt"].ToString();
+            data4center.med_sumfee = data.Rows[i]["med_sumfee"].ToString();
+            data4center.fund_appy_sum = data.Rows[i]["fund_appy_sum"].ToString();
+            JObject joData = new JObject();
+            joData.Add("data", data4center);
+            string strInpar = JsonHelper.setCenterInpar("2801_A", joData.ToString());
+
+            JObject jsonOntro = invoker.invokeCenterService("2801_A", strInpar);
+            if (JsonHelper.parseCenterReturnJson(jsonOntro, out error) != 0)
+                return -1;
+            JObject outline = new JObject();
+            outline.Add("HospitalDr", Global.inf.hospitalDr);
+            outline.Add("InterfaceDr", Global.inf.interfaceDr);
+            outline.Add("ApplyID", JsonHelper.getDestValue(jsonOntro, "output.result.clr_appy_evt_id"));
+            outline.Add("OccurTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            outline.Add("ClrWay", data.Rows[i]["clr_way"].ToString());
+            outline.Add("ClrType", data.Rows[i]["clr_type"].ToString());
+            outline.Add("ClearYearMonth", dpST_2.Value.ToString("yyyyMM"));
+            outline.Add("PersonTime", data.Rows[i]["psntime"].ToString());
+            outline.Add("Sumamt", data.Rows[i]["med_sumfee"].ToString());
+            // Both Sumamt and MedAcceptSumamt take med_sumfee; medfee_sumamt is sent to the center
+            // but not stored.
+            outline.Add("MedAcceptSumamt", data.Rows[i]["med_sumfee"].ToString());
+            outline.Add("FundPay", data.Rows[i]["fund_appy_sum"].ToString());
+            outline.Add("CashPay", data.Rows[i]["cash_payamt"].ToString());
+            outline.Add("AccountPay", data.Rows[i]["acct_pay"].ToString());
+            // Stored dates widen the picked days to full-day bounds, while the center request
+            // above carries date-only strings.
+            outline.Add("Begndate", dpST_2.Value.ToString("yyyy-MM-dd 00:00:00"));
+            outline.Add("Enddate", dpED_2.Value.ToString("yyyy-MM-dd 23:59:59"));
+            outline.Add("OthPlcFlag", 0);
+            outline.Add("ValidFlag", 1);
+            outline.Add("Operator", "0");
+            outline.Add("InsuBusinessID", "2801_A");
+
+            JArray JArr = new JArray();
+            JArr.Add(outline);
+            JObject inpar = new JObject();
+            inpar.Add("params", JArr);
+            inpar.Add("updateUserID", "0");
+            inpar.Add("HospitalDr", Global.inf.hospitalDr);
+            inpar.Add("InterfaceDr", Global.inf.interfaceDr);
+            inpar.Add("code", "09010067");
+            invoker = new InvokeHelper();
+            jsonOntro = invoker.invokeInsuService(inpar.ToString(), "插入即时结算(2801_A)记录");
+            // A failure here returns -1 after the center has already accepted the application, so
+            // the returned application id is not kept locally.
+            if (JsonHelper.parseIrisRtnValue(jsonOntro, out error) != 0)
+                return -1;
+            return 0;
+        }
+    }
+
+}
