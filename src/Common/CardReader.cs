@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Runtime.InteropServices;
 using Newtonsoft.Json;
-using SunnyUI;
 using DordaVik.Variables;
 using System.Windows.Forms;
 

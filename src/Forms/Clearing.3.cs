@@ -3,7 +3,6 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using Sunny.UI;
-using Sunny.UI.Win32;
 using DordaVik.Helper;
 using DordaVik.Model;
 
