@@ -1,0 +1,52 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+using Newtonsoft.Json.Linq;
+
+namespace DordaVik.Forms
+{
+    public class ChooseCard : Form
+    {
+        public string sP_CertType = "";
+        public string PatName = "";
+        public string sP_CertNO = "";
+        public string sP_IDNO = "";
+        public bool bOtherProvLocal;
+        public ChooseCard() { throw new NotImplementedException("issue 3"); }
+    }
+
+    public class PatientInsuInfo : Form
+    {
+        public DataGridView dgvInsuInfo;
+        public int insuInfoIndex;
+        public int idInfoIndex;
+        public PatientInsuInfo(JObject codeRtn) { throw new NotImplementedException("issue 3"); }
+    }
+
+    public class OutpatientRegistration : Form
+    {
+        public ComboBox dblkcbxInsuranceType, dblkcbxMedicalType, dblkcbxSettelmentWay, dblkcbxDisease;
+        public string insuType = "", med_type = "", psn_setlway = "", diseCodg = "", diseName = "", oprn_oprt_code = "", oprn_oprt_name = "", personAccountUsedFlag = "";
+        public DataTable DtDiagnose;
+        public OutpatientRegistration() { throw new NotImplementedException("issue 4"); }
+    }
+
+    public class PreAndInProcessAnalysisForm : Form
+    {
+        public PreAndInProcessAnalysisForm(JObject jo) { throw new NotImplementedException("issue 4"); }
+    }
+
+    public class SettlementInfo : Form
+    {
+        public SettlementInfo(JObject jo) { throw new NotImplementedException("issue 5"); }
+    }
+
+    public class SettlementBillPrint : Form
+    {
+        public DataGridView dgvSettlRecord;
+        public SettlementBillPrint() { throw new NotImplementedException("issue 9"); }
+        public SettlementBillPrint(JObject insuAdmObj) { throw new NotImplementedException("issue 9"); }
+        public JObject UpdateMedInsuUploadData(string admID, string psnNo, string mdtrtId, string setlId) { throw new NotImplementedException("issue 9"); }
+        public void btnPrint_Click(object sender, EventArgs e) { throw new NotImplementedException("issue 9"); }
+    }
+}
