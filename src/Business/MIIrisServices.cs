@@ -44,7 +44,8 @@ namespace DordaVik.Business
         public bool isSigned(ref string signno)
         {
             JObject param = baseParam();
-            param.Add("signDate", DateTime.Now.ToString("yyyy-MM-dd"));
+            param.Add("OperatorNO", Global.user.ID);
+            param.Add("SignDate", DateTime.Now.ToString("yyyy-MM-dd"));
             string outParam;
             if (invoke("09010001", param, "查询签到记录", out outParam) != 0) return false;
             string no = JsonHelper.getDestValue(JObject.Parse(outParam), "data[0].SignNo");
@@ -60,11 +61,11 @@ namespace DordaVik.Business
         {
             JObject param = baseParam();
             param.Add("SignNo", signno);
-            param.Add("UserName", Global.user.name);
+            param.Add("OperatorNO", Global.user.ID);
+            param.Add("OperatorName", Global.user.name);
             param.Add("MAC", Global.curEvt.mac);
             param.Add("IP", Global.curEvt.ip);
             param.Add("SignDate", DateTime.Now.ToString("yyyy-MM-dd"));
-            param.Add("SignTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
             return invoke("09010002", param, "保存签到记录", out outParam);
         }
 
