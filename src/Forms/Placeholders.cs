@@ -5,24 +5,6 @@ using Newtonsoft.Json.Linq;
 
 namespace DordaVik.Forms
 {
-    public class ChooseCard : Form
-    {
-        public string sP_CertType = "";
-        public string PatName = "";
-        public string sP_CertNO = "";
-        public string sP_IDNO = "";
-        public bool bOtherProvLocal;
-        public ChooseCard() { throw new NotImplementedException("issue 3"); }
-    }
-
-    public class PatientInsuInfo : Form
-    {
-        public DataGridView dgvInsuInfo;
-        public int insuInfoIndex;
-        public int idInfoIndex;
-        public PatientInsuInfo(JObject codeRtn) { throw new NotImplementedException("issue 3"); }
-    }
-
     public class OutpatientRegistration : Form
     {
         public ComboBox dblkcbxInsuranceType, dblkcbxMedicalType, dblkcbxSettelmentWay, dblkcbxDisease;

@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DordaVik.Tests
+{
+    /// <summary>
+    /// Calls the plug-in as the HIS does, on an STA thread of its own, while a WinForms timer
+    /// answers each dialog that opens with the next answer in line, through the form's own controls.
+    /// </summary>
+    static class Host
+    {
+        public static readonly string Examples = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../examples"));
+
+        public static JObject Example(string name)
+        {
+            return JObject.Parse(File.ReadAllText(Path.Combine(Examples, name + ".json")));
+        }
+
+        /// <summary>
+        /// An answer: fills and closes a form of type T.
+        /// </summary>
+        public static Func<Form, bool> On<T>(Action<T> answer) where T : Form
+        {
+            return f =>
+            {
+                if (!(f is T)) return false;
+                answer((T)f);
+                return true;
+            };
+        }
+
+        /// <summary>
+        /// Clicks the button with the given text on the form of type T (a message box is a form too).
+        /// </summary>
+        public static Func<Form, bool> Click<T>(string buttonText) where T : Form
+        {
+            return On<T>(f => Find<Button>(f).First(b => b.Text == buttonText).PerformClick());
+        }
+
+        public static Func<Form, bool> Click(string buttonText)
+        {
+            return Click<Form>(buttonText);
+        }
+
+        public static IEnumerable<C> Find<C>(Control parent) where C : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is C) yield return (C)c;
+                foreach (C inner in Find<C>(c)) yield return inner;
+            }
+        }
+
+        /// <summary>
+        /// Runs entry(new InsuBusiness(), request) and asserts every answer was used.
+        /// </summary>
+        public static JObject Call(Func<IInsuBusiness, string, string> entry, JObject request, params Func<Form, bool>[] answers)
+        {
+            string result = null;
+            Exception error = null;
+            Queue<Func<Form, bool>> pending = new Queue<Func<Form, bool>>(answers);
+            Thread thread = new Thread(() =>
+            {
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 300 };
+                HashSet<Form> answered = new HashSet<Form>();
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                    {
+                        if (pending.Count == 0 || answered.Contains(f) || !f.Visible) continue;
+                        if (pending.Peek()(f))
+                        {
+                            answered.Add(f);
+                            pending.Dequeue();
+                        }
+                    }
+                };
+                timer.Start();
+                try
+                {
+                    result = entry(new InsuBusiness(), request.ToString());
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+                timer.Stop();
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromSeconds(60)), "the call did not return");
+            if (error != null) throw error;
+            Assert.Empty(pending);
+            return result == "" ? new JObject() : JObject.Parse(result);
+        }
+
+        public static void AssertSuccess(JObject answer)
+        {
+            Assert.True((int?)answer["errorCode"] == 0, answer.ToString());
+        }
+
+        public static void AssertError(JObject answer, string messagePart)
+        {
+            Assert.True((int?)answer["errorCode"] != 0, answer.ToString());
+            Assert.Contains(messagePart, (string)answer["errorMessage"]);
+        }
+    }
+}
