@@ -12,9 +12,28 @@ namespace DordaVik.Business
     {
         private InvokeHelper invoker = new InvokeHelper();
 
+        /// <summary>
+        /// 调用 HIS 服务，成功时 outParam 为整个返回值的 JSON 文本，失败时为错误信息
+        /// </summary>
+        private int invoke(string code, JObject param, string desc, out string outParam)
+        {
+            JObject joIn = new JObject();
+            joIn.Add("code", code);
+            joIn.Add("params", new JArray(param));
+            JObject joRtn = invoker.invokeHISService(joIn.ToString(), desc);
+            if (JsonHelper.parseIrisRtnValue(joRtn, out outParam) != 0) return -1;
+            outParam = joRtn.ToString();
+            return 0;
+        }
+
+        /// <summary>
+        /// 当前就诊的 HIS 患者基本信息：result 含 admID、patName、certNo
+        /// </summary>
         public int GetHisPatBaseInfo(out string outParam)
         {
-            throw new NotImplementedException("issue 3");
+            JObject param = new JObject();
+            param.Add("admID", Global.pat.adm_Dr);
+            return invoke("GetHisPatBaseInfo", param, "获取HIS患者基本信息", out outParam);
         }
 
         public int getPatDiagnoses(Patients pat, out string outParam)
