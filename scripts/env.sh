@@ -4,7 +4,7 @@ set -euo pipefail
 cd "$(dirname "${BASH_SOURCE[0]}")/.."
 ROOT=$PWD
 missing=""
-command -v mono >/dev/null && command -v csc >/dev/null || missing="$missing mono-complete"
+[ -f /usr/lib/mono/4.5/System.Windows.Forms.dll ] || missing="$missing mono-complete"
 command -v xvfb-run >/dev/null || missing="$missing xvfb xauth"
 command -v gcc >/dev/null || missing="$missing gcc"
 ldconfig -p | grep -q libsqlite3.so.0 || missing="$missing libsqlite3-0"
@@ -12,7 +12,7 @@ if [ -n "$missing" ]; then
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $missing >/dev/null
 fi
-dotnet build DordaVik.slnx -nologo -v q -clp:ErrorsOnly
+dotnet build DordaVik.slnx -nologo -v q -clp:ErrorsOnly -clp:NoSummary
 export MONO_IOMAP=all
 export READCARD_FILE=${READCARD_FILE:-$ROOT/out/card.txt}
 mkdir -p out

@@ -1,5 +1,3 @@
-using System.Linq;
-using System.Windows.Forms;
 using DordaVik.Forms;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -34,13 +32,14 @@ namespace DordaVik.Tests
             Assert.Equal("已退出备案信息界面", (string)answer["errorMessage"]);
         }
 
-        [Fact]
-        public void Log_shows_its_message_box()
+        [Theory]
+        [InlineData("Log")]
+        [InlineData("RecordUpload")]
+        public void Log_and_RecordUpload_show_their_message_box(string businessType)
         {
             string text = null;
-            Host.Call((b, s) => b.AgentFun(s), Host.Example("AgentFun_Log"),
-                Host.On<Form>(f => { text = string.Join(" ", Host.Find<Control>(f).Select(c => c.Text)); Host.Find<Button>(f).First().PerformClick(); }));
-            Assert.Contains("Log", text);
+            Host.Call((b, s) => b.AgentFun(s), Host.Example("AgentFun_" + businessType), Host.MessageBox("OK", t => text = t));
+            Assert.Equal(businessType, text);
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
@@ -45,9 +46,19 @@ namespace DordaVik.Tests
             return On<T>(f => Find<Button>(f).First(b => b.Text == buttonText).PerformClick());
         }
 
-        public static Func<Form, bool> Click(string buttonText)
+        /// <summary>
+        /// Answers a message box with the given button (OK, Yes, No), handing its text to seen.
+        /// </summary>
+        public static Func<Form, bool> MessageBox(string button, Action<string> seen = null)
         {
-            return Click<Form>(buttonText);
+            return f =>
+            {
+                FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                if (text == null) return false;
+                if (seen != null) seen((string)text.GetValue(f));
+                Find<Button>(f).First(b => b.Text == button).PerformClick();
+                return true;
+            };
         }
 
         public static IEnumerable<C> Find<C>(Control parent) where C : Control
