@@ -725,7 +725,7 @@ namespace DordaVik.Business
                     // Both new properties are inserted ahead of "output", so the JSON handed back
                     // keeps them at the top.
                     jo.Property("output").AddBeforeSelf(new JProperty("selectedInsuInfo", joSelectedInsuInfo));
-                    jo.Property("output").AddBeforeSelf(new JProperty("selectedIdInfo", joSelectedInsuInfo));
+                    jo.Property("output").AddBeforeSelf(new JProperty("selectedIdInfo", joSelectedIdInfo));
                     // The global area code comes from the grid cell rather than the JSON entry. A
                     // null cell value throws and is reported as a display error.
                     Global.pat.insuplc_admdvs = form.dgvInsuInfo.Rows[form.insuInfoIndex].Cells["insuplc_admdvs"].Value.ToString();//全局设置
