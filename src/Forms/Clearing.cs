@@ -13,6 +13,75 @@ namespace DordaVik.Forms
     /// </summary>
     public partial class Clearing : Form
     {
+        // 国家医保编码：险种类型、清算类别、清算方式（编码 名称）
+        private static readonly string[] insuTypes = { "310 职工基本医疗保险", "320 公务员医疗补助", "330 大额医疗费用补助", "340 离休人员医疗保障", "390 城乡居民基本医疗保险", "392 城乡居民大病医疗保险", "510 生育保险" };
+        private static readonly string[] clrTypes = { "11 门诊", "21 住院", "41 药店购药", "99 其他" };
+        private static readonly string[] clrWays = { "1 按项目", "2 按单病种", "3 按病种分值" };
+
+        public Clearing()
+        {
+            InitializeComponent();
+
+            // 本院接口
+            DataTable dtInterface = new DataTable();
+            dtInterface.Columns.Add("ID");
+            dtInterface.Columns.Add("HospitalDr");
+            dtInterface.Columns.Add("InterfaceID");
+            dtInterface.Rows.Add(Global.inf.interfaceDr, Global.inf.hospitalDr, Global.inf.interfaceID);
+            cbxInterface.DataSource = dtInterface;
+            cbInterface_2.DataSource = dtInterface.Copy();
+            cbInterface_3.DataSource = dtInterface.Copy();
+
+            cbxInsuType.DataSource = codeTable(insuTypes);
+            cbInsutype_2.DataSource = codeTable(insuTypes);
+            cbxClrType.DataSource = codeTable(clrTypes);
+            cbClrType_2.DataSource = codeTable(clrTypes);
+            cbxClrType_O.DataSource = codeTable(clrTypes);
+            cbClrWay_2.DataSource = codeTable(clrWays);
+            cbb_ClrType.Items.AddRange(clrTypes);
+            cbb_ClrWay.Items.AddRange(clrWays);
+
+            cbxValid.SelectedIndex = 0;
+            cbValid_2.SelectedIndex = 0;
+            cbValid_3.SelectedIndex = 0;
+            cbxValid_O.SelectedIndex = 0;
+            cbOtherPlaceFlag.SelectedIndex = 0;
+
+            DateTime today = DateTime.Today;
+            dpST.Value = today;
+            dpED.Value = today.AddDays(1).AddSeconds(-1);
+            dpST_2.Value = today.AddDays(1 - today.Day);
+            dpED_2.Value = dpST_2.Value.AddMonths(1).AddMinutes(-1);
+            dpST_3.Value = today;
+            dpED_3.Value = today;
+            dpST_O.Value = today;
+            dpED_O.Value = today.AddDays(1).AddSeconds(-1);
+            dt_DateYM.Value = today;
+
+            DordaVik.FormSetter.GridViewSetter setter = new DordaVik.FormSetter.GridViewSetter();
+            setter.SetHeaderTextOfCheck(dgvSettlSummary);
+            setter.SetHeaderTextOfHisSettlRec(dgvHisSettlRec);
+            setter.SetHeaderTextOfClearing(dgvClearingSum);
+            setter.SetHeaderTextOfClearingData(dgvClearingData);
+            setter.SetHeaderTextOfOthPlcCheck(dgvOthCheck);
+            setter.SetHeaderTextOfQueryClearApply(dgv_2804_A);
+            setter.SetHeaderTextOfClearMode(dgv_2803_A);
+        }
+
+        /// <summary>
+        /// 编码列表（Code、Name），首行为空表示不限
+        /// </summary>
+        private static DataTable codeTable(string[] items)
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("Code");
+            dt.Columns.Add("Name");
+            dt.Rows.Add("", "");
+            foreach (string item in items)
+                dt.Rows.Add(item.Substring(0, item.IndexOf(' ')), item.Substring(item.IndexOf(' ') + 1));
+            return dt;
+        }
+
         /// <summary>
         /// 1.2.2.1.2.1 结算信息及分项金额信息查询
         /// </summary>
