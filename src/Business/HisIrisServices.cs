@@ -36,29 +36,73 @@ namespace DordaVik.Business
             return invoke("GetHisPatBaseInfo", param, "获取HIS患者基本信息", out outParam);
         }
 
+        /// <summary>
+        /// 调用 HIS 服务，成功时 outParam 为 result 的 JSON 文本
+        /// </summary>
+        private int query(string code, JObject param, string desc, out string outParam)
+        {
+            if (invoke(code, param, desc, out outParam) != 0) return -1;
+            outParam = JsonHelper.getDestValue(JObject.Parse(outParam), "result");
+            return 0;
+        }
+
+        /// <summary>
+        /// 就诊：admID、mdtrt_id、psn_no
+        /// </summary>
+        private JObject patParam(Patients pat)
+        {
+            JObject param = new JObject();
+            param.Add("admID", pat.adm_Dr);
+            param.Add("mdtrt_id", pat.mdtrtID);
+            param.Add("psn_no", pat.psn_no);
+            return param;
+        }
+
+        /// <summary>
+        /// 就诊信息和诊断：mdtrtinfo、diseinfo
+        /// </summary>
         public int getPatDiagnoses(Patients pat, out string outParam)
         {
-            throw new NotImplementedException("issue 4");
+            return query("GetPatDiagnoses", patParam(pat), "获取患者诊断信息", out outParam);
         }
 
+        /// <summary>
+        /// HIS 组好的明细审核（3101/3102）入参，type 为触发场景
+        /// </summary>
         public int GetInsuPatInfo(string type, Patients pat, out string outParam)
         {
-            throw new NotImplementedException("issue 4");
+            JObject param = patParam(pat);
+            param.Add("type", type);
+            param.Add("psn_name", pat.name);
+            param.Add("insuplc_admdvs", pat.insuplc_admdvs);
+            return query("GetInsuPatInfo", param, "获取明细审核入参", out outParam);
         }
 
+        /// <summary>
+        /// HIS 费用明细：feedetail
+        /// </summary>
         public int getHisFee(Patients pat, out string outParam)
         {
-            throw new NotImplementedException("issue 4");
+            return query("GetHisFee", patParam(pat), "获取HIS费用", out outParam);
         }
 
+        /// <summary>
+        /// 把医保登记交给 HIS：joInpar 为登记报文，joRtn 为中心返回值
+        /// </summary>
         public int returnRegisterInfo(JObject joInpar, JObject joRtn, out string outParam)
         {
-            throw new NotImplementedException("issue 4");
+            JObject param = patParam(Global.pat);
+            param.Add("regInfo", joInpar["input"]);
+            param.Add("regRtn", joRtn["output"]);
+            return invoke("ReturnRegisterInfo", param, "返回登记信息给HIS", out outParam);
         }
 
+        /// <summary>
+        /// 撤销 HIS 的医保登记
+        /// </summary>
         public int cancleRegister(out string outParam)
         {
-            throw new NotImplementedException("issue 4");
+            return invoke("CancleRegister", patParam(Global.pat), "取消HIS医保登记", out outParam);
         }
 
         public int preSettlement(JObject joSettlement, JObject joSetlinfo, out string outParam)

@@ -5,19 +5,6 @@ using Newtonsoft.Json.Linq;
 
 namespace DordaVik.Forms
 {
-    public class OutpatientRegistration : Form
-    {
-        public ComboBox dblkcbxInsuranceType, dblkcbxMedicalType, dblkcbxSettelmentWay, dblkcbxDisease;
-        public string insuType = "", med_type = "", psn_setlway = "", diseCodg = "", diseName = "", oprn_oprt_code = "", oprn_oprt_name = "", personAccountUsedFlag = "";
-        public DataTable DtDiagnose;
-        public OutpatientRegistration() { throw new NotImplementedException("issue 4"); }
-    }
-
-    public class PreAndInProcessAnalysisForm : Form
-    {
-        public PreAndInProcessAnalysisForm(JObject jo) { throw new NotImplementedException("issue 4"); }
-    }
-
     public class SettlementInfo : Form
     {
         public SettlementInfo(JObject jo) { throw new NotImplementedException("issue 5"); }

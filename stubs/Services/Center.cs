@@ -1,5 +1,8 @@
 // Stand-in for the insurance center: one answer per function number from the request's input and
-// the center's own data (data/persons.json, data/dict.json, data/catalogue.json).
+// the center's own data (data/persons.json, data/dict.json, data/catalogue.json); the visits, fees
+// and settlements it has taken it keeps in the services' database (CenterVisit, CenterFee,
+// CenterSetl). Its ids come from the input (mdtrt_id "ZY" + ipt_no, "MZ" + ipt_otp_no), so that one
+// admission always gets the same id; registering it again starts the visit afresh.
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -11,7 +14,16 @@ namespace DordaVik.Services
 {
     class Center
     {
+        private const string NoVisit = "不存在有效的就诊登记信息";
         private static int signSeq;
+        private Platform db;
+
+        public Center(Platform db)
+        {
+            this.db = db;
+            db.Run("create table if not exists CenterVisit (mdtrt_id text primary key, psn_no text, valid text, dscg text)", null);
+            db.Run("create table if not exists CenterFee (mdtrt_id text, feedetl_sn text, chrg_bchno text, amount text)", null);
+        }
 
         /// <summary>A JObject answer, or the bytes of a file (9102).</summary>
         public object Serve(string funNO, JObject req)
@@ -27,6 +39,19 @@ namespace DordaVik.Services
                     return Dictionary(input);
                 case "1101":
                     return Person(input);
+                case "2401":
+                    return Register("ZY" + Program.Str(input, "mdtrtinfo.ipt_no"), Program.Str(input, "mdtrtinfo.psn_no"), "result");
+                case "2404":
+                    return Change("update CenterVisit set valid = '0' where mdtrt_id = @id and valid = '1'", Program.Str(input, "data.mdtrt_id"), NoVisit);
+                case "2405":
+                    return Change("update CenterVisit set dscg = '0' where mdtrt_id = @id and dscg = '1'", Program.Str(input, "data.mdtrt_id"), "不存在有效的出院登记信息");
+                case "2301":
+                    return Fees(input);
+                case "2302":
+                    return CancelFees(input["data"][0], "feedetl_sn");
+                case "3101":
+                case "3102":
+                    return Audit(input);
                 default:
                     if (IsCatalogue(funNO)) return Catalogue(funNO, input);
                     return Program.CenterFail("stand-in does not serve " + funNO);
@@ -128,6 +153,89 @@ namespace DordaVik.Services
                 return Program.CenterOk(output);
             }
             return Program.CenterFail("未查询到人员信息");
+        }
+
+        /// <summary>A visit, valid and not discharged, with no fees: output.{node}.mdtrt_id.</summary>
+        private JObject Register(string mdtrtID, string psnNo, string node)
+        {
+            JObject visit = new JObject(new JProperty("mdtrt_id", mdtrtID), new JProperty("psn_no", psnNo));
+            db.Run("insert or replace into CenterVisit (mdtrt_id, psn_no, valid, dscg) values (@mdtrt_id, @psn_no, '1', '0')", visit, "mdtrt_id", "psn_no");
+            db.Run("delete from CenterFee where mdtrt_id = @mdtrt_id", visit, "mdtrt_id");
+            return Program.CenterOk(new JObject(new JProperty(node, visit)));
+        }
+
+        /// <summary>An update of the row with @id: an empty output when it changed one, else failText.</summary>
+        private JObject Change(string sql, string id, string failText)
+        {
+            return db.Run(sql, new JObject(new JProperty("id", id)), "id") > 0 ? Program.CenterOk(new JObject()) : Program.CenterFail(failText);
+        }
+
+        /// <summary>
+        /// Fee rows of valid visits, kept; output.result has a row for each, by the stand-in's plain
+        /// rule all of it within the policy range.
+        /// </summary>
+        private JObject Fees(JObject input)
+        {
+            JArray result = new JArray();
+            foreach (JObject fee in input["feedetail"])
+            {
+                if (db.Rows("select 1 from CenterVisit where mdtrt_id = @mdtrt_id and valid = '1'", fee, "mdtrt_id").Count == 0)
+                    return Program.CenterFail(NoVisit + "：" + Program.Str(fee, "mdtrt_id"));
+                db.Run("insert into CenterFee (mdtrt_id, feedetl_sn, chrg_bchno, amount) values (@mdtrt_id, @feedetl_sn, @chrg_bchno, @det_item_fee_sumamt)",
+                    fee, "mdtrt_id", "feedetl_sn", "chrg_bchno", "det_item_fee_sumamt");
+                JObject row = new JObject();
+                foreach (string name in new[] { "feedetl_sn", "det_item_fee_sumamt", "cnt", "pric" }) row.Add(name, fee[name]);
+                foreach (string name in new[] { "selfpay_prop", "fulamt_ownpay_amt", "overlmt_amt", "preselfpay_amt" }) row.Add(name, 0);
+                row.Add("inscp_scp_amt", fee["det_item_fee_sumamt"]);
+                row.Add("chrgitm_lv", "01");
+                row.Add("med_chrgitm_type", "");
+                result.Add(row);
+            }
+            return Program.CenterOk(new JObject(new JProperty("result", result)));
+        }
+
+        /// <summary>Drops the visit's fees whose key column has the given value, or all of them for "0000".</summary>
+        private JObject CancelFees(JToken data, string key)
+        {
+            JObject p = new JObject(new JProperty("mdtrt_id", data["mdtrt_id"]), new JProperty("sn", data[key]));
+            db.Run("delete from CenterFee where mdtrt_id = @mdtrt_id and (@sn = '0000' or " + key + " = @sn)", p, "mdtrt_id", "sn");
+            return Program.CenterOk(new JObject());
+        }
+
+        /// <summary>
+        /// The rules broken by the orders in the input, by the stand-in's one rule: an order of 500 or
+        /// more is to be checked; output.result is empty when no order breaks it.
+        /// </summary>
+        private JObject Audit(JObject input)
+        {
+            JArray details = new JArray();
+            foreach (JToken patient in input.SelectTokens("data.patient_dtos[*]"))
+                foreach (JToken encounter in patient["fsi_encounter_dtos"])
+                    foreach (JToken order in encounter["fsi_order_dtos"])
+                    {
+                        if ((decimal)order["sumamt"] < 500) continue;
+                        JObject detail = new JObject();
+                        detail.Add("jrd_id", "JRD" + order["rx_id"]);
+                        detail.Add("patn_id", patient["patn_id"]);
+                        detail.Add("mdtrt_id", encounter["mdtrt_id"]);
+                        detail.Add("rx_id", order["rx_id"]);
+                        detail.Add("vola_amt", order["sumamt"]);
+                        detail.Add("vola_item_type", "1");
+                        details.Add(detail);
+                    }
+            JArray result = new JArray();
+            if (details.Count > 0)
+            {
+                JObject rule = new JObject();
+                rule.Add("jr_id", "JR" + Program.Str(input, "data.patient_dtos[0].curr_mdtrt_id"));
+                rule.Add("rule_id", "R0500");
+                rule.Add("rule_name", "单项费用达到500元，需核实收费依据");
+                rule.Add("vola_cont", "单项费用达到500元");
+                rule.Add("sev_deg", "1");
+                rule.Add("judge_result_detail_dtos", details);
+                result.Add(rule);
+            }
+            return Program.CenterOk(new JObject(new JProperty("result", result)));
         }
 
         private static int Age(string brdy)

@@ -33,6 +33,13 @@ namespace DordaVik.Services
             conn.Open();
             Execute("create table if not exists SignRecord (HospitalDr text, InterfaceDr text, OperatorNO text, OperatorName text, SignDate text, MAC text, IP text, SignNo text, updateUserID text, CreateTime text)");
             Execute("create table if not exists CenterLog (HospitalDr text, InterfaceDr text, updateUserID text, psn_no text, inParam text, outParam text, inParamPlain text, outParamPlain text, CreateTime text)");
+            Table("PatCurInsuInfo", "HospitalDr InterfaceDr updateUserID Adm_Dr MdtrtID psn_no psn_name psn_cert_type certno gend brdy insutype psn_type psn_insu_stas insuplc_admdvs balc emp_name mdtrt_cert_type mdtrt_cert_no psn_idet_type");
+            Table("MedInsuRegister", "HospitalDr InterfaceDr updateUserID Adm_Dr MdtrtID PersonnelNO PatientName Type ValidFlag RegState MedicalType InsuType CertificateType CertificateNO InsuranceAreaCode DiseasecCode DiseasecName inParam outParam");
+            Table("MedInsuFee", "HospitalDr InterfaceDr updateUserID Adm_Dr mdtrt_id psn_no chrg_bchno med_type feedetl_sn medins_list_codg medins_list_name med_list_codg cnt pric det_item_fee_sumamt fee_ocur_time selfpay_prop fulamt_ownpay_amt overlmt_amt preselfpay_amt inscp_scp_amt chrgitm_lv med_chrgitm_type");
+            Table("ItemMapping", "HisCode InsuCode");
+            if (Rows("select 1 from ItemMapping", null).Count == 0)
+                foreach (JProperty m in ((JObject)Program.Data("mapping.json")["mapping"]).Properties())
+                    Run("insert into ItemMapping (HisCode, InsuCode) values (@Name, @Value)", new JObject(new JProperty("Name", m.Name), new JProperty("Value", m.Value)), "Name", "Value");
         }
 
         public JObject Serve(string code, JObject p)
@@ -49,13 +56,79 @@ namespace DordaVik.Services
                     return Insert("CenterLog", p, "HospitalDr", "InterfaceDr", "updateUserID", "psn_no", "inParam", "outParam", "inParamPlain", "outParamPlain");
                 case "09010054":
                     return CodeNames((JObject)p["output"]);
+                case "09010030": // 患者本次就诊的参保信息
+                    return InsertRow("PatCurInsuInfo", p);
+                case "09010031": // 登记：中心替身的就诊号由入参而来，同一就诊号再登记时，先前的登记和费用作废
+                    Run("update MedInsuRegister set ValidFlag = '0' where MdtrtID = @MdtrtID", p, "MdtrtID");
+                    Run("delete from MedInsuFee where mdtrt_id = @MdtrtID", p, "MdtrtID");
+                    return InsertRow("MedInsuRegister", p);
+                case "09010032": // 取消登记
+                    Run("update MedInsuRegister set ValidFlag = '0', RegState = '0' where " + Register, p, RegisterKeys);
+                    return Program.Ok(new JObject());
+                case "09010033": // 有效的登记
+                    JArray reg = Rows("select * from MedInsuRegister where ValidFlag = '1' and " + Register + " order by ID desc", p, RegisterKeys);
+                    return reg.Count == 0 ? Program.Fail("云医保平台无该就诊的有效登记信息") : Program.Ok(new JObject(new JProperty("data", reg[0])));
+                case "09010034": // 删除就诊的费用
+                    Run("delete from MedInsuFee where HospitalDr = @HospitalDr and InterfaceDr = @InterfaceDr and mdtrt_id = @MdtrtID", p, "HospitalDr", "InterfaceDr", "MdtrtID");
+                    return Program.Ok(new JObject());
+                case "09010035": // 保存上传的费用
+                    foreach (JObject row in p["rows"])
+                    {
+                        JObject fee = (JObject)p.DeepClone();
+                        fee.Remove("rows");
+                        fee.Merge(row);
+                        InsertRow("MedInsuFee", fee);
+                    }
+                    return Program.Ok(new JObject());
+                case "09010036": // 中心对每条费用的返回
+                    string[] cols = { "selfpay_prop", "fulamt_ownpay_amt", "overlmt_amt", "preselfpay_amt", "inscp_scp_amt", "chrgitm_lv", "med_chrgitm_type" };
+                    foreach (JObject row in p["rows"])
+                    {
+                        row["MdtrtID"] = p["MdtrtID"];
+                        Run("update MedInsuFee set " + string.Join(", ", cols.Select(c => c + " = @" + c)) + " where mdtrt_id = @MdtrtID and feedetl_sn = @feedetl_sn",
+                            row, cols.Concat(new[] { "MdtrtID", "feedetl_sn" }).ToArray());
+                    }
+                    return Program.Ok(new JObject());
+                case "09010037":
+                    return InsuCodes(p);
                 default:
                     return Program.Fail("platform stand-in does not serve " + code);
             }
         }
 
+        private const string Register = "HospitalDr = @HospitalDr and InterfaceDr = @InterfaceDr and Adm_Dr = @Adm_Dr and MdtrtID = @MdtrtID and Type = @Type";
+        private static readonly string[] RegisterKeys = { "HospitalDr", "InterfaceDr", "Adm_Dr", "MdtrtID", "Type" };
+
+        /// <summary>
+        /// The HIS fee rows with the insurance code that the mapping gives for medins_list_codg (the
+        /// HIS item code) and the visit's mdtrt_id and psn_no; validFlag N where there is no mapping.
+        /// </summary>
+        private JObject InsuCodes(JObject p)
+        {
+            JArray data = new JArray();
+            foreach (JObject fee in p["feedetail"])
+            {
+                JObject row = (JObject)fee.DeepClone();
+                JArray map = Rows("select InsuCode from ItemMapping where HisCode = @medins_list_codg", row, "medins_list_codg");
+                row["mdtrt_id"] = p["MdtrtID"];
+                row["psn_no"] = p["psn_no"];
+                row["med_list_codg"] = map.Count == 0 ? "" : map[0]["InsuCode"];
+                row["validFlag"] = map.Count == 0 ? "N" : "Y";
+                data.Add(row);
+            }
+            return Program.Ok(new JObject(new JProperty("data", data)));
+        }
+
         /// <summary>Rows under result.data; each named parameter is taken from p.</summary>
         private JObject Query(string sql, JObject p, params string[] names)
+        {
+            JObject result = new JObject();
+            result.Add("data", Rows(sql, p, names));
+            return Program.Ok(result);
+        }
+
+        /// <summary>The rows of a query; each named parameter is taken from p.</summary>
+        internal JArray Rows(string sql, JObject p, params string[] names)
         {
             JArray rows = new JArray();
             using (SqliteCommand cmd = Command(sql, p, names))
@@ -69,9 +142,27 @@ namespace DordaVik.Services
                     rows.Add(row);
                 }
             }
-            JObject result = new JObject();
-            result.Add("data", rows);
-            return Program.Ok(result);
+            return rows;
+        }
+
+        /// <summary>Runs a statement; the number of rows it changed.</summary>
+        internal int Run(string sql, JObject p, params string[] names)
+        {
+            using (SqliteCommand cmd = Command(sql, p, names)) return cmd.ExecuteNonQuery();
+        }
+
+        /// <summary>A table of text columns with an ID and a CreateTime.</summary>
+        private void Table(string name, string columns)
+        {
+            Execute("create table if not exists " + name + " (ID integer primary key autoincrement, "
+                + string.Join(", ", columns.Split(' ').Select(c => c + " text")) + ", CreateTime text)");
+        }
+
+        /// <summary>One row of those values in p that are columns of the table.</summary>
+        private JObject InsertRow(string table, JObject p)
+        {
+            JArray columns = Rows("pragma table_info(" + table + ")", null);
+            return Insert(table, p, columns.Select(c => (string)c["name"]).Where(n => n != "ID" && n != "CreateTime" && p[n] != null).ToArray());
         }
 
         /// <summary>One row of the named columns from p, with CreateTime now.</summary>

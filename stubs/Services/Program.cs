@@ -16,8 +16,8 @@ namespace DordaVik.Services
             string port = args.Length > 0 ? args[0] : "18080";
             string dbFile = args.Length > 1 ? args[1] : "services.db";
             Platform platform = new Platform(dbFile);
-            His his = new His();
-            Center center = new Center();
+            His his = new His(platform);
+            Center center = new Center(platform);
 
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Mono.Data.Sqlite;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -75,6 +76,15 @@ namespace DordaVik.Tests
         /// </summary>
         public static JObject Call(Func<IInsuBusiness, string, string> entry, JObject request, params Func<Form, bool>[] answers)
         {
+            string result = CallText(entry, request, answers);
+            return result == "" ? new JObject() : JObject.Parse(result);
+        }
+
+        /// <summary>
+        /// Call, with the answer as the text it came in.
+        /// </summary>
+        public static string CallText(Func<IInsuBusiness, string, string> entry, JObject request, params Func<Form, bool>[] answers)
+        {
             string result = null;
             Exception error = null;
             Queue<Func<Form, bool>> pending = new Queue<Func<Form, bool>>(answers);
@@ -110,7 +120,29 @@ namespace DordaVik.Tests
             Assert.True(thread.Join(TimeSpan.FromSeconds(60)), "the call did not return");
             if (error != null) throw error;
             Assert.Empty(pending);
-            return result == "" ? new JObject() : JObject.Parse(result);
+            return result;
+        }
+
+        /// <summary>
+        /// The rows of a query on the stand-ins' database (out/services.db), where the platform, the
+        /// HIS and the center keep what they were handed.
+        /// </summary>
+        public static JArray Rows(string sql)
+        {
+            JArray rows = new JArray();
+            using (SqliteConnection conn = new SqliteConnection("Data Source=" + Path.Combine(Examples, "../out/services.db") + ";Version=3"))
+            {
+                conn.Open();
+                using (SqliteCommand cmd = new SqliteCommand(sql, conn))
+                using (SqliteDataReader reader = cmd.ExecuteReader())
+                    while (reader.Read())
+                    {
+                        JObject row = new JObject();
+                        for (int i = 0; i < reader.FieldCount; i++) row.Add(reader.GetName(i), reader.IsDBNull(i) ? "" : Convert.ToString(reader.GetValue(i), System.Globalization.CultureInfo.InvariantCulture));
+                        rows.Add(row);
+                    }
+            }
+            return rows;
         }
 
         public static void AssertSuccess(JObject answer)
