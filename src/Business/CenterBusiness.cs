@@ -73,7 +73,8 @@ namespace DordaVik.Business
         public int cancleFeeUpload(string funNO, out string outParam)
         {
             JObject data = new JObject();
-            data.Add(funNO == "2205" ? "chrg_bchno" : "feedetl_sn", "0000");
+            // 门诊按上传时的收费批次号（就诊号）撤销，住院以 0000 撤销全部明细
+            data.Add(funNO == "2205" ? "chrg_bchno" : "feedetl_sn", funNO == "2205" ? Global.pat.adm_Dr.ToString() : "0000");
             data.Add("mdtrt_id", Global.pat.mdtrtID);
             data.Add("psn_no", Global.pat.psn_no);
             JObject input = new JObject();

@@ -105,24 +105,69 @@ namespace DordaVik.Business
             return invoke("CancleRegister", patParam(Global.pat), "取消HIS医保登记", out outParam);
         }
 
+        /// <summary>
+        /// 把结算信息交给 HIS：就诊、recordID、billID、结算号、中心入参（request）和 setlinfo
+        /// </summary>
+        private int settlement(string code, JObject joRequest, JObject joSetlinfo, string desc, out string outParam)
+        {
+            JObject param = patParam(Global.pat);
+            param.Add("recordID", Global.pat.recordID);
+            param.Add("billID", Global.pat.billID);
+            param.Add("setl_id", Global.pat.settlID);
+            param.Add("admType", Global.pat.admType);
+            param.Add("request", joRequest);
+            param.Add("setlinfo", joSetlinfo);
+            return invoke(code, param, desc, out outParam);
+        }
+
+        /// <summary>
+        /// 门诊预结算（2206）交给 HIS：joSettlement 为预结算入参
+        /// </summary>
         public int preSettlement(JObject joSettlement, JObject joSetlinfo, out string outParam)
         {
-            throw new NotImplementedException("issue 5");
+            return settlement("PreSettlement", joSettlement, joSetlinfo, "预结算信息交给HIS", out outParam);
         }
 
+        /// <summary>
+        /// 结算金额勾稽：基金支付、个人负担和医院负担之和等于医疗费总额，个人负担等于个人账户与现金支付之和；joSum 为各项金额
+        /// </summary>
         public int sumInsuRtnSettlInfo(JObject setlinfo, out JObject joSum, out string outParam)
         {
-            throw new NotImplementedException("issue 5");
+            outParam = "";
+            joSum = new JObject();
+            try
+            {
+                foreach (string name in new[] { "medfee_sumamt", "fund_pay_sumamt", "psn_part_amt", "hosp_part_amt", "acct_pay", "psn_cash_pay" })
+                    joSum.Add(name, (decimal)setlinfo[name]);
+                decimal total = (decimal)joSum["medfee_sumamt"], part = (decimal)joSum["psn_part_amt"];
+                if ((decimal)joSum["fund_pay_sumamt"] + part + (decimal)joSum["hosp_part_amt"] != total || (decimal)joSum["acct_pay"] + (decimal)joSum["psn_cash_pay"] != part)
+                {
+                    outParam = "各项金额" + JsonHelper.Compress(joSum) + "之和与总额不符";
+                    return -1;
+                }
+                return 0;
+            }
+            catch (Exception ex)
+            {
+                outParam = "结算金额核对异常：" + ex.Message;
+                return -1;
+            }
         }
 
+        /// <summary>
+        /// 门诊结算（2207）交给 HIS：joInpar 为结算入参；HIS 的返回值中 result 交给前端
+        /// </summary>
         public int returnOutpatSettlementInfo(JObject joInpar, JObject joRtn, out string outParam)
         {
-            throw new NotImplementedException("issue 5");
+            return settlement("ReturnSettlementInfo", joInpar, joRtn, "返回结算信息给HIS", out outParam);
         }
 
+        /// <summary>
+        /// 撤销 HIS 的医保结算：joParam 为前端入参（admID、recordID、billID）
+        /// </summary>
         public int cancleSettlementInfo(JObject joParam, out string outParam)
         {
-            throw new NotImplementedException("issue 5");
+            return settlement("CancleSettlementInfo", joParam, null, "取消HIS结算信息", out outParam);
         }
 
         public int preSettlementInfo(JObject joParam, JObject joSetlinfo, out string outParam)

@@ -17,13 +17,21 @@ namespace DordaVik.Business
         /// </summary>
         private int invoke(string code, JObject param, string desc, out string outParam)
         {
-            JObject joIn = new JObject();
-            joIn.Add("code", code);
-            joIn.Add("params", new JArray(param));
-            JObject joRtn = invoker.invokeInsuService(joIn.ToString(), desc);
+            JObject joRtn = call(code, param, desc);
             if (JsonHelper.parseIrisRtnValue(joRtn, out outParam) != 0) return -1;
             outParam = JsonHelper.getDestValue(joRtn, "result");
             return 0;
+        }
+
+        /// <summary>
+        /// 调用平台服务，返回其返回值
+        /// </summary>
+        private JObject call(string code, JObject param, string desc)
+        {
+            JObject joIn = new JObject();
+            joIn.Add("code", code);
+            joIn.Add("params", new JArray(param));
+            return invoker.invokeInsuService(joIn.ToString(), desc);
         }
 
         /// <summary>
@@ -186,39 +194,110 @@ namespace DordaVik.Business
             return invoke("09010037", param, "HIS费用转换医保编码", out outParam);
         }
 
+        /// <summary>
+        /// 保存门诊挂号（2201）：joInpar 为挂号报文，joRtn 为中心返回值，joMdtrtInfo 为就诊信息上传（2203A）报文
+        /// </summary>
         public int saveOutpatRegisterInfo(JObject joInpar, JObject joRtn, JObject joMdtrtInfo, out string outParam)
         {
-            throw new NotImplementedException("issue 5");
+            return saveRegisterInfo(joInpar, joRtn, (JObject)joInpar["input"]["data"], (JObject)joMdtrtInfo["input"]["mdtrtinfo"], out outParam);
         }
 
+        /// <summary>
+        /// 当前就诊已上传费用的汇总：data.Sumamt、FullOwnPayAmount、OverLimitAmount、PreSelfPayAmount，无费用时为空
+        /// </summary>
         public int getSumFee(out string outParam)
         {
-            throw new NotImplementedException("issue 5");
+            return invoke("09010038", visitParam(), "费用汇总", out outParam);
         }
 
+        /// <summary>
+        /// 预结算转为展示用：setlinfo、setldetail 和本次就诊的费用项目（items）；
+        /// 并记下总费用、个人账户支付和基金支付，结算读卡验密时交给读卡器
+        /// </summary>
         public int convertSettlementWithInsuCode(JObject joCenterRtn, out string outParam)
         {
-            throw new NotImplementedException("issue 5");
+            JToken setlinfo = joCenterRtn["output"]["setlinfo"];
+            Global.Set.fZFY = (decimal)setlinfo["medfee_sumamt"];
+            Global.Set.fZHZFJE = (decimal)setlinfo["acct_pay"];
+            Global.Set.fYBZFJE = (decimal)setlinfo["fund_pay_sumamt"];
+            JObject param = visitParam();
+            param.Add("output", joCenterRtn["output"]);
+            return invoke("09010039", param, "预结算信息转换", out outParam);
         }
 
+        /// <summary>
+        /// BS_MedInsuSettlement 的列和 setlinfo 中对应的项，两两成对
+        /// </summary>
+        private static readonly string[] settlementColumns = {
+            "SettlementID", "setl_id", "MdtrtID", "mdtrt_id", "PersonnelNO", "psn_no", "PatientName", "psn_name",
+            "InsuranceType", "insutype", "PersonType", "psn_type", "SettlementTime", "setl_time", "MedicalType", "med_type",
+            "Sumamt", "medfee_sumamt", "OwnPayAmount", "fulamt_ownpay_amt", "ActualPayDeductible", "act_pay_dedc",
+            "OverLimitAmount", "overlmt_selfpay", "PreSelfPayAmount", "preselfpay_amt", "InPolicyRangeAmount", "inscp_scp_amt",
+            "CivilserviceAllowancePay", "cvlserv_pay", "SeriousIllnessPay", "hifmi_pay", "LargeExpensesSupplementPay", "hifob_pay",
+            "MedicalAssistPay", "maf_pay", "HospitalPartAmount", "hosp_part_amt", "OtherPay", "oth_pay", "FundPaySumamt", "fund_pay_sumamt",
+            "PersonPaySumamt", "psn_part_amt", "PersonCashPay", "psn_cash_pay", "Balance", "balc", "AccountPaySumamt", "acct_pay",
+            "AccountMutualAidAmount", "acct_mulaid_pay", "ClearingOrgan", "clr_optins", "ClearingWay", "clr_way", "ClearingType", "clr_type" };
+
+        /// <summary>
+        /// 保存结算（中心返回值 output.setlinfo）为有效的结算单（BillType 1）
+        /// </summary>
         public int saveSettlement(JObject joCenterRtn, out string outParam)
         {
-            throw new NotImplementedException("issue 5");
+            JToken setlinfo = joCenterRtn["output"]["setlinfo"];
+            JObject param = settlementParam((string)setlinfo["setl_id"]);
+            param.Add("Adm_Dr", Global.pat.adm_Dr);
+            param.Add("AdmID", Global.pat.adm_Dr);
+            param.Add("admType", Global.pat.admType);
+            param.Add("insuplc_admdvs", Global.pat.insuplc_admdvs);
+            param.Add("InsuranceAreaCode", Global.pat.insuplc_admdvs);
+            param.Add("BillType", 1);
+            param.Add("ValidFlag", 1);
+            param.Add("ReversalFlag", 0);
+            for (int i = 0; i < settlementColumns.Length; i += 2)
+                param[settlementColumns[i]] = setlinfo[settlementColumns[i + 1]];
+            return invoke("09010040", param, "保存结算信息", out outParam);
         }
 
+        /// <summary>
+        /// 保存结算的基金分项（中心返回值 output.setldetail）
+        /// </summary>
         public int saveSettlementDetail(JObject joCenterRtn, out string outParam)
         {
-            throw new NotImplementedException("issue 5");
+            JObject param = settlementParam(JsonHelper.getDestValue(joCenterRtn, "output.setlinfo.setl_id"));
+            param.Add("MdtrtID", JsonHelper.getDestValue(joCenterRtn, "output.setlinfo.mdtrt_id"));
+            param.Add("rows", joCenterRtn["output"]["setldetail"]);
+            return invoke("09010041", param, "保存结算明细", out outParam);
         }
 
+        /// <summary>
+        /// 作废结算单并记一张冲销单（BillType -1，ValidFlag 0）
+        /// </summary>
         public int cancleSettlement(string setlId, out string outParam)
         {
-            throw new NotImplementedException("issue 5");
+            return invoke("09010042", settlementParam(setlId), "取消结算信息", out outParam);
         }
 
+        /// <summary>
+        /// 医院、接口、操作员、结算号和发生时间
+        /// </summary>
+        private JObject settlementParam(string setlId)
+        {
+            JObject param = baseParam();
+            param.Add("Hospital_Dr", Global.inf.hospitalDr);
+            param.Add("Interface_Dr", Global.inf.interfaceDr);
+            param.Add("SettlementID", setlId);
+            param.Add("OccurTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            return param;
+        }
+
+        /// <summary>
+        /// 执行 joSql.sqlStr 查询结算信息，返回平台返回值（result.data 为各行）
+        /// </summary>
         public JObject QuerySettlementInfo(JObject joSql)
         {
-            throw new NotImplementedException("issue 5");
+            JObject param = baseParam();
+            param.Add("sqlStr", joSql["sqlStr"]);
+            return call("09010043", param, "查询结算信息");
         }
     }
 }

@@ -5,11 +5,6 @@ using Newtonsoft.Json.Linq;
 
 namespace DordaVik.Forms
 {
-    public class SettlementInfo : Form
-    {
-        public SettlementInfo(JObject jo) { throw new NotImplementedException("issue 5"); }
-    }
-
     public class SettlementBillPrint : Form
     {
         public DataGridView dgvSettlRecord;

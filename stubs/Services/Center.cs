@@ -23,6 +23,7 @@ namespace DordaVik.Services
             this.db = db;
             db.Run("create table if not exists CenterVisit (mdtrt_id text primary key, psn_no text, valid text, dscg text)", null);
             db.Run("create table if not exists CenterFee (mdtrt_id text, feedetl_sn text, chrg_bchno text, amount text)", null);
+            db.Run("create table if not exists CenterSetl (setl_id text primary key, mdtrt_id text, valid text)", null);
         }
 
         /// <summary>A JObject answer, or the bytes of a file (9102).</summary>
@@ -39,6 +40,22 @@ namespace DordaVik.Services
                     return Dictionary(input);
                 case "1101":
                     return Person(input);
+                case "2201":
+                    return Register("MZ" + Program.Str(input, "data.ipt_otp_no"), Program.Str(input, "data.psn_no"), "data");
+                case "2202":
+                    return Change("update CenterVisit set valid = '0' where mdtrt_id = @id and valid = '1'", Program.Str(input, "data.mdtrt_id"), NoVisit);
+                case "2203A":
+                    return Change("update CenterVisit set valid = valid where mdtrt_id = @id and valid = '1'", Program.Str(input, "mdtrtinfo.mdtrt_id"), NoVisit);
+                case "2204":
+                    return Fees(input);
+                case "2205":
+                    return CancelFees(input["data"], "chrg_bchno");
+                case "2206_B":
+                    return Settle((JObject)input["data"], false);
+                case "2207_B":
+                    return Settle((JObject)input["data"], true);
+                case "2208":
+                    return CancelSettlement((JObject)input["data"]);
                 case "2401":
                     return Register("ZY" + Program.Str(input, "mdtrtinfo.ipt_no"), Program.Str(input, "mdtrtinfo.psn_no"), "result");
                 case "2404":
@@ -200,6 +217,64 @@ namespace DordaVik.Services
             JObject p = new JObject(new JProperty("mdtrt_id", data["mdtrt_id"]), new JProperty("sn", data[key]));
             db.Run("delete from CenterFee where mdtrt_id = @mdtrt_id and (@sn = '0000' or " + key + " = @sn)", p, "mdtrt_id", "sn");
             return Program.CenterOk(new JObject());
+        }
+
+        /// <summary>
+        /// The (pre-)settlement of a valid visit from the fees the center holds for it, by the
+        /// stand-in's plain rule: the fund pays 70%, the personal account (acct_used_flag 1) what it
+        /// can of the rest, cash the remainder. A settlement gets setl_id "JS" + mdtrt_id and is kept.
+        /// </summary>
+        private JObject Settle(JObject data, bool settle)
+        {
+            JArray visit = db.Rows("select psn_no from CenterVisit where mdtrt_id = @mdtrt_id and valid = '1'", data, "mdtrt_id");
+            if (visit.Count == 0) return Program.CenterFail(NoVisit);
+            decimal sum = db.Rows("select amount from CenterFee where mdtrt_id = @mdtrt_id", data, "mdtrt_id")
+                .Sum(r => decimal.Parse((string)r["amount"], System.Globalization.CultureInfo.InvariantCulture));
+            JObject person = Program.Data("persons.json")["persons"].Cast<JObject>().First(x => Program.Str(x, "baseinfo.psn_no") == (string)visit[0]["psn_no"]);
+            JToken insu = person["insuinfo"].FirstOrDefault(i => Program.Str(i, "insutype") == Program.Str(data, "insutype")) ?? person["insuinfo"][0];
+            decimal balc = (decimal)insu["balc"];
+            decimal fund = Math.Round(sum * 0.7m, 2);
+            decimal acct = Program.Str(data, "acct_used_flag") == "1" ? Math.Min(balc, sum - fund) : 0;
+            JObject setlinfo = new JObject();
+            if (settle) setlinfo.Add("setl_id", "JS" + Program.Str(data, "mdtrt_id"));
+            setlinfo.Add("mdtrt_id", data["mdtrt_id"]);
+            foreach (string name in new[] { "psn_no", "psn_name", "psn_cert_type", "certno", "gend", "naty", "brdy" }) setlinfo.Add(name, person["baseinfo"][name]);
+            foreach (string name in new[] { "insutype", "psn_type", "cvlserv_flag" }) setlinfo.Add(name, insu[name]);
+            setlinfo.Add("setl_time", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            foreach (string name in new[] { "mdtrt_cert_type", "med_type" }) setlinfo.Add(name, data[name]);
+            setlinfo.Add("medfee_sumamt", sum);
+            setlinfo.Add("inscp_scp_amt", sum);
+            foreach (string name in new[] { "fulamt_ownpay_amt", "overlmt_selfpay", "preselfpay_amt", "act_pay_dedc", "cvlserv_pay", "hifes_pay", "hifmi_pay", "hifob_pay", "maf_pay", "oth_pay", "hosp_part_amt", "acct_mulaid_pay" })
+                setlinfo.Add(name, 0m);
+            setlinfo.Add("hifp_pay", fund);
+            setlinfo.Add("fund_pay_sumamt", fund);
+            setlinfo.Add("psn_part_amt", sum - fund);
+            setlinfo.Add("acct_pay", acct);
+            setlinfo.Add("psn_cash_pay", sum - fund - acct);
+            setlinfo.Add("balc", balc - acct);
+            setlinfo.Add("clr_optins", insu["insuplc_admdvs"]);
+            setlinfo.Add("clr_way", "1");
+            setlinfo.Add("clr_type", Program.Str(data, "med_type").StartsWith("2") ? "21" : "11");
+            JObject detail = new JObject();
+            detail.Add("fund_pay_type", Program.Str(insu, "insutype") + "100");
+            detail.Add("fund_pay_type_name", "基本医疗保险统筹基金");
+            detail.Add("inscp_scp_amt", sum);
+            detail.Add("crt_payb_lmt_amt", 0m);
+            detail.Add("fund_payamt", fund);
+            detail.Add("setl_proc_info", "");
+            if (settle)
+                db.Run("insert or replace into CenterSetl (setl_id, mdtrt_id, valid) values (@setl_id, @mdtrt_id, '1')", setlinfo, "setl_id", "mdtrt_id");
+            return Program.CenterOk(new JObject(new JProperty("setlinfo", setlinfo), new JProperty("setldetail", new JArray(detail))));
+        }
+
+        /// <summary>A valid settlement reversed: output.setlinfo with its setl_id.</summary>
+        private JObject CancelSettlement(JObject data)
+        {
+            if (db.Run("update CenterSetl set valid = '0' where setl_id = @setl_id and valid = '1'", data, "setl_id") == 0)
+                return Program.CenterFail("获取到的就诊信息为无效状态，不能办理结算撤销业务");
+            JObject setlinfo = new JObject();
+            foreach (string name in new[] { "setl_id", "mdtrt_id", "psn_no" }) setlinfo.Add(name, data[name]);
+            return Program.CenterOk(new JObject(new JProperty("setlinfo", setlinfo)));
         }
 
         /// <summary>

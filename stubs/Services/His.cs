@@ -32,6 +32,13 @@ namespace DordaVik.Services
                     return Keep(p, "register", "mdtrt_id", new JObject());
                 case "CancleRegister":
                     return Drop(p, "register", "HIS 无该就诊的医保登记信息");
+                case "PreSettlement":
+                    return Keep(p, "presettlement", "setlinfo.mdtrt_id", new JObject());
+                case "ReturnSettlementInfo":
+                    return Keep(p, "settlement", "setlinfo.setl_id", new JObject(new JProperty("admID", p["admID"]),
+                        new JProperty("invoiceNO", "FP" + Program.Str(p, "setlinfo.setl_id")), new JProperty("psn_cash_pay", p["setlinfo"]["psn_cash_pay"])));
+                case "CancleSettlementInfo":
+                    return Drop(p, "settlement", "HIS 无该就诊的有效医保结算");
                 default:
                     return Program.Fail("HIS stand-in does not serve " + code);
             }

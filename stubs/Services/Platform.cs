@@ -3,6 +3,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -37,6 +38,11 @@ namespace DordaVik.Services
             Table("MedInsuRegister", "HospitalDr InterfaceDr updateUserID Adm_Dr MdtrtID PersonnelNO PatientName Type ValidFlag RegState MedicalType InsuType CertificateType CertificateNO InsuranceAreaCode DiseasecCode DiseasecName inParam outParam");
             Table("MedInsuFee", "HospitalDr InterfaceDr updateUserID Adm_Dr mdtrt_id psn_no chrg_bchno med_type feedetl_sn medins_list_codg medins_list_name med_list_codg cnt pric det_item_fee_sumamt fee_ocur_time selfpay_prop fulamt_ownpay_amt overlmt_amt preselfpay_amt inscp_scp_amt chrgitm_lv med_chrgitm_type");
             Table("ItemMapping", "HisCode InsuCode");
+            Table("BS_MedInsuSettlement", "Hospital_Dr Interface_Dr updateUserID Adm_Dr AdmID admType SettlementID MdtrtID PersonnelNO PatientName InsuranceType PersonType SettlementTime MedicalType"
+                + " Sumamt OwnPayAmount ActualPayDeductible OverLimitAmount PreSelfPayAmount InPolicyRangeAmount CivilserviceAllowancePay SeriousIllnessPay LargeExpensesSupplementPay MedicalAssistPay"
+                + " HospitalPartAmount OtherPay FundPaySumamt PersonPaySumamt PersonCashPay Balance AccountPaySumamt AccountMutualAidAmount ClearingOrgan ClearingWay ClearingType"
+                + " insuplc_admdvs InsuranceAreaCode ValidFlag BillType ReversalFlag CommercialRenFlag CommercialReimamt OccurTime");
+            Table("BS_MedInsuSettlementDetail", "Hospital_Dr Interface_Dr updateUserID SettlementID MdtrtID fund_pay_type fund_pay_type_name inscp_scp_amt crt_payb_lmt_amt fund_payamt setl_proc_info OccurTime");
             if (Rows("select 1 from ItemMapping", null).Count == 0)
                 foreach (JProperty m in ((JObject)Program.Data("mapping.json")["mapping"]).Properties())
                     Run("insert into ItemMapping (HisCode, InsuCode) values (@Name, @Value)", new JObject(new JProperty("Name", m.Name), new JProperty("Value", m.Value)), "Name", "Value");
@@ -72,14 +78,7 @@ namespace DordaVik.Services
                     Run("delete from MedInsuFee where HospitalDr = @HospitalDr and InterfaceDr = @InterfaceDr and mdtrt_id = @MdtrtID", p, "HospitalDr", "InterfaceDr", "MdtrtID");
                     return Program.Ok(new JObject());
                 case "09010035": // 保存上传的费用
-                    foreach (JObject row in p["rows"])
-                    {
-                        JObject fee = (JObject)p.DeepClone();
-                        fee.Remove("rows");
-                        fee.Merge(row);
-                        InsertRow("MedInsuFee", fee);
-                    }
-                    return Program.Ok(new JObject());
+                    return InsertRows("MedInsuFee", p);
                 case "09010036": // 中心对每条费用的返回
                     string[] cols = { "selfpay_prop", "fulamt_ownpay_amt", "overlmt_amt", "preselfpay_amt", "inscp_scp_amt", "chrgitm_lv", "med_chrgitm_type" };
                     foreach (JObject row in p["rows"])
@@ -91,6 +90,32 @@ namespace DordaVik.Services
                     return Program.Ok(new JObject());
                 case "09010037":
                     return InsuCodes(p);
+                case "09010038": // 就诊的费用汇总，无费用时各项为空
+                    JArray sum = Rows("select round(sum(det_item_fee_sumamt), 2) as Sumamt, round(sum(fulamt_ownpay_amt), 2) as FullOwnPayAmount,"
+                        + " round(sum(overlmt_amt), 2) as OverLimitAmount, round(sum(preselfpay_amt), 2) as PreSelfPayAmount"
+                        + " from MedInsuFee where HospitalDr = @HospitalDr and InterfaceDr = @InterfaceDr and mdtrt_id = @MdtrtID", p, "HospitalDr", "InterfaceDr", "MdtrtID");
+                    return Program.Ok(new JObject(new JProperty("data", sum[0])));
+                case "09010039": // 预结算和就诊的费用项目
+                    JObject shown = (JObject)p["output"].DeepClone();
+                    shown.Add("items", Rows("select medins_list_name as name, med_list_codg as code, cnt, pric, det_item_fee_sumamt as amount from MedInsuFee where mdtrt_id = @MdtrtID", p, "MdtrtID"));
+                    return Program.Ok(shown);
+                case "09010040": // 结算单：中心替身的结算号由就诊号而来，同号的旧记录让位
+                    Run("delete from BS_MedInsuSettlement where SettlementID = @SettlementID", p, "SettlementID");
+                    return InsertRow("BS_MedInsuSettlement", p);
+                case "09010041": // 结算的基金分项
+                    Run("delete from BS_MedInsuSettlementDetail where SettlementID = @SettlementID", p, "SettlementID");
+                    return InsertRows("BS_MedInsuSettlementDetail", p);
+                case "09010042": // 作废结算单，记冲销单
+                    JArray setl = Rows("select * from BS_MedInsuSettlement where SettlementID = @SettlementID and BillType = '1' and ValidFlag = '1'", p, "SettlementID");
+                    if (setl.Count == 0) return Program.Fail("云医保平台无该结算的有效记录：" + Program.Str(p, "SettlementID"));
+                    Run("update BS_MedInsuSettlement set ValidFlag = '0' where SettlementID = @SettlementID and BillType = '1'", p, "SettlementID");
+                    JObject reversal = (JObject)setl[0];
+                    foreach (string name in new[] { "updateUserID", "OccurTime" }) reversal[name] = p[name];
+                    reversal["BillType"] = -1;
+                    reversal["ValidFlag"] = 0;
+                    return InsertRow("BS_MedInsuSettlement", reversal);
+                case "09010043": // 执行给定的 SQL；LEFT 在 SQLite 中是关键字，left( 改为 "left"(
+                    return Query(Regex.Replace(Program.Str(p, "sqlStr"), @"\bleft\s*\(", "\"left\"(", RegexOptions.IgnoreCase), p);
                 default:
                     return Program.Fail("platform stand-in does not serve " + code);
             }
@@ -156,6 +181,19 @@ namespace DordaVik.Services
         {
             Execute("create table if not exists " + name + " (ID integer primary key autoincrement, "
                 + string.Join(", ", columns.Split(' ').Select(c => c + " text")) + ", CreateTime text)");
+        }
+
+        /// <summary>A row for each of p.rows, with the other values of p.</summary>
+        private JObject InsertRows(string table, JObject p)
+        {
+            foreach (JObject row in p["rows"])
+            {
+                JObject values = (JObject)p.DeepClone();
+                values.Remove("rows");
+                values.Merge(row);
+                InsertRow(table, values);
+            }
+            return Program.Ok(new JObject());
         }
 
         /// <summary>One row of those values in p that are columns of the table.</summary>
