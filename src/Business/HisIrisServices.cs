@@ -170,14 +170,20 @@ namespace DordaVik.Business
             return settlement("CancleSettlementInfo", joParam, null, "取消HIS结算信息", out outParam);
         }
 
+        /// <summary>
+        /// 住院预结算（2303）交给 HIS：joParam 为 admID、recordID、billID
+        /// </summary>
         public int preSettlementInfo(JObject joParam, JObject joSetlinfo, out string outParam)
         {
-            throw new NotImplementedException("issue 6");
+            return settlement("PreSettlement", joParam, joSetlinfo, "住院预结算信息交给HIS", out outParam);
         }
 
+        /// <summary>
+        /// 住院结算（2304）交给 HIS：joParam 为前端入参；HIS 的返回值中 result 交给前端
+        /// </summary>
         public int returnInpatSettlementInfo(JObject joParam, JObject joRtn, out string outParam)
         {
-            throw new NotImplementedException("issue 6");
+            return settlement("ReturnSettlementInfo", joParam, joRtn, "返回住院结算信息给HIS", out outParam);
         }
     }
 }

@@ -40,32 +40,36 @@ namespace DordaVik.Services
                     return Dictionary(input);
                 case "1101":
                     return Person(input);
-                case "2201":
+                case "2201": // 门诊挂号
                     return Register("MZ" + Program.Str(input, "data.ipt_otp_no"), Program.Str(input, "data.psn_no"), "data");
-                case "2202":
-                    return Change("update CenterVisit set valid = '0' where mdtrt_id = @id and valid = '1'", Program.Str(input, "data.mdtrt_id"), NoVisit);
-                case "2203A":
+                case "2401": // 入院办理
+                    return Register("ZY" + Program.Str(input, "mdtrtinfo.ipt_no"), Program.Str(input, "mdtrtinfo.psn_no"), "result");
+                case "2203A": // 门诊就诊信息上传
                     return Change("update CenterVisit set valid = valid where mdtrt_id = @id and valid = '1'", Program.Str(input, "mdtrtinfo.mdtrt_id"), NoVisit);
-                case "2204":
+                case "2402": // 出院办理
+                    return Change("update CenterVisit set dscg = '1' where mdtrt_id = @id and valid = '1'", Program.Str(input, "dscginfo.mdtrt_id"), NoVisit);
+                case "2202": // 挂号撤销
+                case "2404": // 入院撤销
+                    return Change("update CenterVisit set valid = '0' where mdtrt_id = @id and valid = '1'", Program.Str(input, "data.mdtrt_id"), NoVisit);
+                case "2405": // 出院撤销
+                    return Change("update CenterVisit set dscg = '0' where mdtrt_id = @id and dscg = '1'", Program.Str(input, "data.mdtrt_id"), "不存在有效的出院登记信息");
+                case "2204": // 门诊费用明细上传
+                case "2301": // 住院费用明细上传
                     return Fees(input);
                 case "2205":
                     return CancelFees(input["data"], "chrg_bchno");
-                case "2206_B":
-                    return Settle((JObject)input["data"], false);
-                case "2207_B":
-                    return Settle((JObject)input["data"], true);
-                case "2208":
-                    return CancelSettlement((JObject)input["data"]);
-                case "2401":
-                    return Register("ZY" + Program.Str(input, "mdtrtinfo.ipt_no"), Program.Str(input, "mdtrtinfo.psn_no"), "result");
-                case "2404":
-                    return Change("update CenterVisit set valid = '0' where mdtrt_id = @id and valid = '1'", Program.Str(input, "data.mdtrt_id"), NoVisit);
-                case "2405":
-                    return Change("update CenterVisit set dscg = '0' where mdtrt_id = @id and dscg = '1'", Program.Str(input, "data.mdtrt_id"), "不存在有效的出院登记信息");
-                case "2301":
-                    return Fees(input);
                 case "2302":
                     return CancelFees(input["data"][0], "feedetl_sn");
+                case "2206_B": // 预结算
+                case "2303":
+                case "2303_B":
+                    return Settle((JObject)input["data"], false);
+                case "2207_B": // 结算
+                case "2304_B":
+                    return Settle((JObject)input["data"], true);
+                case "2208": // 结算撤销
+                case "2305":
+                    return CancelSettlement((JObject)input["data"]);
                 case "3101":
                 case "3102":
                     return Audit(input);

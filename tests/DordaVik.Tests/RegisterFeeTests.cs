@@ -190,6 +190,24 @@ namespace DordaVik.Tests
         }
 
         [Fact]
+        public void Z6C_cancels_the_discharge_registration()
+        {
+            try
+            {
+                Inpatient.Register();
+                Inpatient.Upload();
+                InpatientSettlementTests.PreSettle();
+                JObject answer = Host.Call((b, s) => b.Register(s), Host.Example("Register_Z6C"));
+                Assert.Equal("取消出院登记成功", (string)answer["errorMessage"]);
+                Assert.Single(Host.Rows("select * from CenterVisit where mdtrt_id = 'ZY1001' and dscg = '0' and valid = '1'"));
+            }
+            finally
+            {
+                Inpatient.Cancel();
+            }
+        }
+
+        [Fact]
         public void Z6C_without_a_discharge_registration_ends_in_the_center_message()
         {
             JObject answer = Host.Call((b, s) => b.Register(s), Inpatient.Unknown("Register_Z6C"));
