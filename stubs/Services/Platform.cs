@@ -97,7 +97,7 @@ namespace DordaVik.Services
                     return Program.Ok(new JObject(new JProperty("data", sum[0])));
                 case "09010039": // 预结算和就诊的费用项目
                     JObject shown = (JObject)p["output"].DeepClone();
-                    shown.Add("items", Rows("select medins_list_name as name, med_list_codg as code, cnt, pric, det_item_fee_sumamt as amount from MedInsuFee where mdtrt_id = @MdtrtID", p, "MdtrtID"));
+                    shown.Add("items", Rows("select medins_list_name as 项目名称, med_list_codg as 医保编码, cnt as 数量, pric as 单价, det_item_fee_sumamt as 金额 from MedInsuFee where mdtrt_id = @MdtrtID", p, "MdtrtID"));
                     return Program.Ok(shown);
                 case "09010040": // 结算单：中心替身的结算号由就诊号而来，同号的旧记录让位
                     Run("delete from BS_MedInsuSettlement where SettlementID = @SettlementID", p, "SettlementID");

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using DordaVik.Forms;
 using Newtonsoft.Json.Linq;
@@ -17,10 +18,11 @@ namespace DordaVik.Tests
             return Host.Call((b, s) => b.Settlement(s), Host.Example("Settlement_Z4"), Credential.OK<OutpatientRegistration>(), Credential.OK<SettlementInfo>());
         }
 
-        static JObject Settle(string kind)
+        /// <summary>Z5 with the card of the kind, OK on each dialog, and the audit dialog's answer when one is given.</summary>
+        static JObject Settle(string kind, Func<Form, bool> onAudit = null)
         {
-            return Host.Call((b, s) => b.Settlement(s), Host.Example("Settlement_Z5"), Credential.Use(kind, "张三"), Credential.OK<PatientInsuInfo>(),
-                Credential.OK<OutpatientRegistration>(), Credential.OK<SettlementInfo>());
+            Func<Form, bool>[] answers = { Credential.Use(kind, "张三"), Credential.OK<PatientInsuInfo>(), onAudit, Credential.OK<OutpatientRegistration>(), Credential.OK<SettlementInfo>() };
+            return Host.Call((b, s) => b.Settlement(s), Host.Example("Settlement_Z5"), answers.Where(a => a != null).ToArray());
         }
 
         static JObject Cancel()
@@ -87,6 +89,26 @@ namespace DordaVik.Tests
                 Cancel();
                 Inpatient.Cancel();
             }
+        }
+
+        [Fact]
+        public void Z5_with_isOpenAnalysis_shows_the_rules_broken_before_the_pre_settlement()
+        {
+            using (new Switch("isOpenAnalysis"))
+                try
+                {
+                    Inpatient.Register();
+                    Inpatient.Upload(Credential.OK<PreAndInProcessAnalysisForm>());
+                    int rules = 0;
+                    JObject answer = Settle("01", Host.On<PreAndInProcessAnalysisForm>(f => { rules = f.dgvVolaItem.Rows.Count; f.btnOK.PerformClick(); }));
+                    Host.AssertSuccess(answer);
+                    Assert.Equal(1, rules);
+                }
+                finally
+                {
+                    Cancel();
+                    Inpatient.Cancel();
+                }
         }
 
         [Fact]
