@@ -95,7 +95,7 @@ namespace DordaVik
                 // before the MobilePay classes run. The change lasts for the rest of the process.
                 if (businessType == "M6" || businessType == "M6C" || businessType == "M6Confirm")
                 {
-                    System.Environment.CurrentDirectory = @"D:\HttpServerAPI\bin\libs";
+                    System.Environment.CurrentDirectory = CurrentEvent.setting("MobilePayWorkDir", @"D:\HttpServerAPI\bin\libs");
                 }
                 return 0;
             }

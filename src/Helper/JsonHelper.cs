@@ -151,11 +151,19 @@ namespace DordaVik.Helper
         }
 
         /// <summary>
-        /// 移动支付中心报文
+        /// 移动支付中心报文：appId、timestamp、encData（加密的 input）、signData（对含明文 data 的报文签名），见 EncryptHelper
         /// </summary>
         public static string setMPCenterInpar(string funNO, JObject input)
         {
-            throw new NotImplementedException("issue 7");
+            EncryptHelper encryptHelper = new EncryptHelper();
+            JObject jo = new JObject();
+            jo.Add("appId", Global.inf.MobilePay.appid);
+            jo.Add("timestamp", DateTime.Now.ToString("yyyyMMddHHmmssfff"));
+            jo.Add("data", input);
+            jo.Add("signData", encryptHelper.sign(jo));
+            jo.Add("encData", encryptHelper.encrypt00(input.ToString(Formatting.None)));
+            jo.Remove("data");
+            return jo.ToString();
         }
 
         /// <summary>

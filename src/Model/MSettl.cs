@@ -1,3 +1,5 @@
+using Newtonsoft.Json.Linq;
+
 namespace DordaVik.Model
 {
     /// <summary>
@@ -6,5 +8,12 @@ namespace DordaVik.Model
     public class MSettl
     {
         public string onlineYBFalg = "";
+        public string payOrdId = "";
+        public string payAuthNo = "";
+        public string medOrgOrd = "";
+        public string psnNo = "";
+        public string psnName = "";
+        public string insuplcAdmdvs = "";
+        public JArray feedetail = new JArray();
     }
 }

@@ -214,6 +214,15 @@ namespace DordaVik.Variables
         {
             return new IniFile(Global.curEvt.path + "\\INSUConfigure.ini").ReadValue("Setting", key);
         }
+
+        /// <summary>
+        /// 未设置时为 defaultValue
+        /// </summary>
+        internal static string setting(string key, string defaultValue)
+        {
+            string value = setting(key);
+            return value != "" ? value : defaultValue;
+        }
     }
 
     /// <summary>

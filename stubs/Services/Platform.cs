@@ -55,7 +55,7 @@ namespace DordaVik.Services
         }
 
         /// <summary>Rows under result.data; each named parameter is taken from p.</summary>
-        private JObject Query(string sql, JObject p, params string[] names)
+        public JObject Query(string sql, JObject p, params string[] names)
         {
             JArray rows = new JArray();
             using (SqliteCommand cmd = Command(sql, p, names))
@@ -75,7 +75,7 @@ namespace DordaVik.Services
         }
 
         /// <summary>One row of the named columns from p, with CreateTime now.</summary>
-        private JObject Insert(string table, JObject p, params string[] names)
+        public JObject Insert(string table, JObject p, params string[] names)
         {
             string sql = "insert into " + table + " (" + string.Join(", ", names) + ", CreateTime) values ("
                 + string.Join(", ", names.Select(n => "@" + n)) + ", @CreateTime)";
@@ -103,7 +103,7 @@ namespace DordaVik.Services
             return t.ToString(Formatting.None);
         }
 
-        private void Execute(string sql)
+        public void Execute(string sql)
         {
             using (SqliteCommand cmd = new SqliteCommand(sql, conn)) cmd.ExecuteNonQuery();
         }

@@ -1,5 +1,6 @@
-// Stand-in for the three parties DordaVik calls over HTTP: the HIS web service (/his), the
-// insurance platform (/insu) and the insurance center (/center/{funNO}), on one HttpListener.
+// Stand-in for the four parties DordaVik calls over HTTP: the HIS web service (/his), the
+// insurance platform (/insu), the insurance center (/center/{funNO}) and the mobile-payment center
+// (/mp/...), on one HttpListener.
 using System;
 using System.IO;
 using System.Net;
@@ -18,6 +19,7 @@ namespace DordaVik.Services
             Platform platform = new Platform(dbFile);
             His his = new His();
             Center center = new Center();
+            MobilePay mobilePay = new MobilePay(platform);
 
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
@@ -29,6 +31,7 @@ namespace DordaVik.Services
                 HttpListenerContext ctx = listener.GetContext();
                 string path = ctx.Request.Url.AbsolutePath.Trim('/');
                 bool isCenter = path.StartsWith("center/");
+                bool isMP = path.StartsWith("mp/");
                 object answer;
                 try
                 {
@@ -38,6 +41,8 @@ namespace DordaVik.Services
                     JObject req = JObject.Parse(body);
                     if (isCenter)
                         answer = center.Serve(path.Substring("center/".Length), req);
+                    else if (isMP)
+                        answer = mobilePay.Serve(path.Substring(path.LastIndexOf('/') + 1), req);
                     else if (path == "insu")
                         answer = platform.Serve((string)req["code"], (JObject)req["params"][0]);
                     else if (path == "his")
@@ -47,7 +52,7 @@ namespace DordaVik.Services
                 }
                 catch (Exception ex)
                 {
-                    answer = isCenter ? CenterFail(ex.Message) : Fail(ex.Message);
+                    answer = isCenter ? CenterFail(ex.Message) : isMP ? MobilePay.Fail(ex.Message) : Fail(ex.Message);
                 }
                 Console.WriteLine("POST /" + path + (answer is byte[] ? " -> file" : " -> " + ((JObject)answer).ToString(Formatting.None)));
                 Write(ctx.Response, answer);
