@@ -17,12 +17,16 @@ namespace DordaVik.Tests
             return Host.Call((b, s) => b.Settlement(s), request);
         }
 
-        /// <summary>M6 for a bill of its own: the answer, whose result is the paid order.</summary>
-        static JObject Pay(string bill)
+        /// <summary>
+        /// The example for a bill of its own and its order, ORD + bill by the stand-in's rule.
+        /// </summary>
+        static Action<JObject> Bill(string bill)
         {
-            JObject answer = Settle("M6", r => r["params"][0]["billID"] = bill);
-            Host.AssertSuccess(answer);
-            return (JObject)answer["result"];
+            return r =>
+            {
+                r["params"][0]["billID"] = bill;
+                if (r["insuAdmObj"] != null) r["insuAdmObj"]["payOrdId"] = "ORD" + bill;
+            };
         }
 
         static string NewBill()
@@ -34,18 +38,19 @@ namespace DordaVik.Tests
         public void M6_pays_an_order_for_the_visit_fees_and_answers_its_id()
         {
             string bill = NewBill();
-            JObject order = Pay(bill);
-            Assert.Equal("ORD" + bill, (string)order["payOrdId"]);
-            Assert.Equal("PAID", (string)order["ordStas"]);
-            Assert.Equal(35m, (decimal)order["setlinfo"]["medfee_sumamt"]);
+            JObject answer = Settle("M6", Bill(bill));
+            Host.AssertSuccess(answer);
+            Assert.Equal("ORD" + bill, (string)answer["result"]["payOrdId"]);
+            Assert.Equal("PAID", (string)answer["result"]["ordStas"]);
+            Assert.Equal(35m, (decimal)answer["result"]["setlinfo"]["medfee_sumamt"]);
         }
 
         [Fact]
         public void M6Confirm_records_the_paid_order_on_the_platform_and_the_HIS()
         {
             string bill = NewBill();
-            string payOrdId = (string)Pay(bill)["payOrdId"];
-            JObject answer = Settle("M6Confirm", r => r["insuAdmObj"]["payOrdId"] = payOrdId);
+            Host.AssertSuccess(Settle("M6", Bill(bill)));
+            JObject answer = Settle("M6Confirm", Bill(bill));
             Host.AssertSuccess(answer);
             Assert.Equal("SETL" + bill, (string)answer["result"]["hisInsuInfo"]["setl_id"]);
         }
@@ -53,9 +58,10 @@ namespace DordaVik.Tests
         [Fact]
         public void M6C_refunds_a_confirmed_order_and_reverses_the_records()
         {
-            string payOrdId = (string)Pay(NewBill())["payOrdId"];
-            Host.AssertSuccess(Settle("M6Confirm", r => r["insuAdmObj"]["payOrdId"] = payOrdId));
-            JObject answer = Settle("M6C", r => r["insuAdmObj"]["payOrdId"] = payOrdId);
+            string bill = NewBill();
+            Host.AssertSuccess(Settle("M6", Bill(bill)));
+            Host.AssertSuccess(Settle("M6Confirm", Bill(bill)));
+            JObject answer = Settle("M6C", Bill(bill));
             Host.AssertSuccess(answer);
             Assert.Contains("退款成功", (string)answer["errorMessage"]);
         }
@@ -70,7 +76,7 @@ namespace DordaVik.Tests
         [Fact]
         public void Refunding_an_order_never_paid_ends_in_the_center_error()
         {
-            JObject answer = Settle("M6C", r => r["insuAdmObj"]["payOrdId"] = "ORD" + NewBill());
+            JObject answer = Settle("M6C", Bill(NewBill()));
             Host.AssertError(answer, "订单未支付，不能退款");
         }
     }
