@@ -297,7 +297,7 @@ namespace DordaVik.Business
         {
             JObject param = baseParam();
             param.Add("sqlStr", joSql["sqlStr"]);
-            return call("09010043", param, "查询结算信息");
+            return call("09010059", param, "查询结算信息");
         }
     }
 }

@@ -1,8 +1,9 @@
 // Stand-in for the insurance center: one answer per function number from the request's input and
 // the center's own data (data/persons.json, data/dict.json, data/catalogue.json); the visits, fees
 // and settlements it has taken it keeps in the services' database (CenterVisit, CenterFee,
-// CenterSetl). Its ids come from the input (mdtrt_id "ZY" + ipt_no, "MZ" + ipt_otp_no), so that one
-// admission always gets the same id; registering it again starts the visit afresh.
+// CenterSetl with each settlement's setlinfo). Its ids come from the input (mdtrt_id "ZY" + ipt_no,
+// "MZ" + ipt_otp_no), so that one admission always gets the same id; registering it again starts
+// the visit afresh.
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -23,7 +24,7 @@ namespace DordaVik.Services
             this.db = db;
             db.Run("create table if not exists CenterVisit (mdtrt_id text primary key, psn_no text, valid text, dscg text)", null);
             db.Run("create table if not exists CenterFee (mdtrt_id text, feedetl_sn text, chrg_bchno text, amount text)", null);
-            db.Run("create table if not exists CenterSetl (setl_id text primary key, mdtrt_id text, valid text)", null);
+            db.Run("create table if not exists CenterSetl (setl_id text primary key, mdtrt_id text, valid text, setlinfo text)", null);
         }
 
         /// <summary>A JObject answer, or the bytes of a file (9102).</summary>
@@ -267,7 +268,8 @@ namespace DordaVik.Services
             detail.Add("fund_payamt", fund);
             detail.Add("setl_proc_info", "");
             if (settle)
-                db.Run("insert or replace into CenterSetl (setl_id, mdtrt_id, valid) values (@setl_id, @mdtrt_id, '1')", setlinfo, "setl_id", "mdtrt_id");
+                db.Run("insert or replace into CenterSetl (setl_id, mdtrt_id, valid, setlinfo) values (@setl_id, @mdtrt_id, '1', @setlinfo)",
+                    new JObject(new JProperty("setl_id", setlinfo["setl_id"]), new JProperty("mdtrt_id", data["mdtrt_id"]), new JProperty("setlinfo", setlinfo)), "setl_id", "mdtrt_id", "setlinfo");
             return Program.CenterOk(new JObject(new JProperty("setlinfo", setlinfo), new JProperty("setldetail", new JArray(detail))));
         }
 

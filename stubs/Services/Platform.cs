@@ -114,8 +114,12 @@ namespace DordaVik.Services
                     reversal["BillType"] = -1;
                     reversal["ValidFlag"] = 0;
                     return InsertRow("BS_MedInsuSettlement", reversal);
-                case "09010043": // 执行给定的 SQL；LEFT 在 SQLite 中是关键字，left( 改为 "left"(
-                    return Query(Regex.Replace(Program.Str(p, "sqlStr"), @"\bleft\s*\(", "\"left\"(", RegexOptions.IgnoreCase), p);
+                case "09010059": // 执行给定的 SQL，sqlParams 中的值作参数；LEFT 在 SQLite 中是关键字，left( 改为 "left"(
+                case "09010061":
+                case "09010068":
+                case "09010069":
+                    JObject values = p["sqlParams"] as JObject ?? new JObject();
+                    return Query(Regex.Replace(Program.Str(p, "sqlStr"), @"\bleft\s*\(", "\"left\"(", RegexOptions.IgnoreCase), values, values.Properties().Select(v => v.Name).ToArray());
                 default:
                     return Program.Fail("platform stand-in does not serve " + code);
             }
