@@ -114,9 +114,40 @@ namespace DordaVik.Forms
         #endregion
 
         #region 选中查询出来的总结算记录信息进行批量对账
+        /// <summary>
+        /// 选中的汇总行逐行与中心对总账；最后一笔发送的内容和中心的返回写入 rtbCheckDetailLog，供手工对账再次发送
+        /// </summary>
         private void btnBatchCheck_Click(object sender, EventArgs e)
         {
-
+            DataTable dtSum = (DataTable)dgvSettlSummary.DataSource;
+            if (dtSum == null || dgvSettlSummary.CurrentRow == null)
+            {
+                MessageBox.Show("请先查询并选中要对账的汇总记录！");
+                return;
+            }
+            string result = "";
+            foreach (DataGridViewRow gridRow in dgvSettlSummary.SelectedRows.Count > 0 ? dgvSettlSummary.SelectedRows.Cast<DataGridViewRow>() : new[] { dgvSettlSummary.CurrentRow })
+            {
+                DataRow row = dtSum.Rows[gridRow.Index];
+                JObject data = new JObject();
+                data.Add("setl_optins", dtSum.Columns.Contains("setl_optins") ? row["setl_optins"].ToString() : "");
+                data.Add("clr_type", dtSum.Columns.Contains("clr_type") ? row["clr_type"].ToString() : "");
+                data.Add("insutype", dtSum.Columns.Contains("insutype") ? row["insutype"].ToString() : "");
+                data.Add("stmt_begndate", dpST.Value.ToString("yyyy-MM-dd"));
+                data.Add("stmt_enddate", dpED.Value.ToString("yyyy-MM-dd"));
+                foreach (string name in new[] { "medfee_sumamt", "fund_pay_sumamt", "acct_pay", "fixmedins_setl_cnt" })
+                    data.Add(name, row[name].ToString());
+                JObject input = new JObject();
+                input.Add("data", data);
+                JObject joRtn = invoker.invokeCenterService("3201", JsonHelper.setCenterInpar("3201", input));
+                string error;
+                if (JsonHelper.parseCenterRtnValue(joRtn, out error) == 0)
+                    error = JsonHelper.getDestValue(joRtn, "output.stmtinfo.stmt_rslt") == "0" ? "平" : "不平：" + JsonHelper.getDestValue(joRtn, "output.stmtinfo.stmt_rslt_dscr");
+                result += "清算机构" + data["setl_optins"] + " 险种" + data["insutype"] + " 清算类别" + data["clr_type"] + "：" + error + "\r\n";
+                input.Add("output", joRtn["output"]);
+                rtbCheckDetailLog.Text = input.ToString();
+            }
+            MessageBox.Show(result, "对账结果");
         }
         #endregion
 
@@ -134,8 +165,8 @@ namespace DordaVik.Forms
         private void btnCancleClearing_Click(object sender, EventArgs e)
         {
             string error = "";
-            DataTable dt = (DataTable)dgvClearingSum.DataSource;
-            int Rindex = dgvClearingSum.CurrentRow.Index;//当前行
+            DataTable dt = (DataTable)dgvClearingData.DataSource;
+            int Rindex = dgvClearingData.CurrentRow.Index;//当前行
             string InsuBusinessID = dt.Rows[Rindex]["InsuBusinessID"].ToString();
 
             //撤销2801即时报销

@@ -68,6 +68,7 @@ namespace DordaVik.Forms
             this.tmsClearing_2 = new System.Windows.Forms.ToolStripMenuItem();
             this.tms_Clearing2801A = new System.Windows.Forms.ToolStripMenuItem();
             this.tsmCancleClearing = new System.Windows.Forms.ToolStripMenuItem();
+            this.cmsClearingData = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.tabPage3 = new System.Windows.Forms.TabPage();
             this.label17 = new System.Windows.Forms.Label();
             this.cbInterface_3 = new System.Windows.Forms.ComboBox();
@@ -589,8 +590,7 @@ namespace DordaVik.Forms
             // 
             this.cmsClearing.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.tmsClearing_2,
-            this.tms_Clearing2801A,
-            this.tsmCancleClearing});
+            this.tms_Clearing2801A});
             this.cmsClearing.Name = "cmsClearing";
             this.cmsClearing.Opening += new System.ComponentModel.CancelEventHandler(this.cmsClearing_Opening);
             // 
@@ -605,6 +605,12 @@ namespace DordaVik.Forms
             this.tms_Clearing2801A.Name = "tms_Clearing2801A";
             this.tms_Clearing2801A.Text = "即时结算申请(2801_A)";
             this.tms_Clearing2801A.Click += new System.EventHandler(this.tms_Clearing2801A_Click);
+            // 
+            // cmsClearingData
+            // 
+            this.cmsClearingData.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.tsmCancleClearing});
+            this.cmsClearingData.Name = "cmsClearingData";
             // 
             // tsmCancleClearing
             // 
@@ -724,6 +730,7 @@ namespace DordaVik.Forms
             // dgvClearingData
             // 
             this.dgvClearingData.AllowUserToAddRows = false;
+            this.dgvClearingData.ContextMenuStrip = this.cmsClearingData;
             this.dgvClearingData.AllowUserToDeleteRows = false;
             this.dgvClearingData.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
@@ -1155,6 +1162,7 @@ namespace DordaVik.Forms
         private System.Windows.Forms.ToolStripMenuItem tmsClearing_2;
         private System.Windows.Forms.ToolStripMenuItem tms_Clearing2801A;
         private System.Windows.Forms.ToolStripMenuItem tsmCancleClearing;
+        private System.Windows.Forms.ContextMenuStrip cmsClearingData;
         private System.Windows.Forms.TabPage tabPage3;
         private System.Windows.Forms.Label label17;
         private System.Windows.Forms.ComboBox cbInterface_3;

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Sunny.UI;
 using System.Data;
@@ -13,11 +14,6 @@ namespace DordaVik.Forms
     /// </summary>
     public partial class Clearing : Form
     {
-        // 国家医保编码：险种类型、清算类别、清算方式（编码 名称）
-        private static readonly string[] insuTypes = { "310 职工基本医疗保险", "320 公务员医疗补助", "330 大额医疗费用补助", "340 离休人员医疗保障", "390 城乡居民基本医疗保险", "392 城乡居民大病医疗保险", "510 生育保险" };
-        private static readonly string[] clrTypes = { "11 门诊", "21 住院", "41 药店购药", "99 其他" };
-        private static readonly string[] clrWays = { "1 按项目", "2 按单病种", "3 按病种分值" };
-
         public Clearing()
         {
             InitializeComponent();
@@ -32,14 +28,14 @@ namespace DordaVik.Forms
             cbInterface_2.DataSource = dtInterface.Copy();
             cbInterface_3.DataSource = dtInterface.Copy();
 
-            cbxInsuType.DataSource = codeTable(insuTypes);
-            cbInsutype_2.DataSource = codeTable(insuTypes);
-            cbxClrType.DataSource = codeTable(clrTypes);
-            cbClrType_2.DataSource = codeTable(clrTypes);
-            cbxClrType_O.DataSource = codeTable(clrTypes);
-            cbClrWay_2.DataSource = codeTable(clrWays);
-            cbb_ClrType.Items.AddRange(clrTypes);
-            cbb_ClrWay.Items.AddRange(clrWays);
+            cbxInsuType.DataSource = codeTable("insutype");
+            cbInsutype_2.DataSource = codeTable("insutype");
+            cbxClrType.DataSource = codeTable("clr_type");
+            cbClrType_2.DataSource = codeTable("clr_type");
+            cbxClrType_O.DataSource = codeTable("clr_type");
+            cbClrWay_2.DataSource = codeTable("clr_way");
+            cbb_ClrType.Items.AddRange(DordaVik.Common.CodeLists.Table("clr_type").Select().Select(r => r["Code"] + " " + r["Name"]).ToArray());
+            cbb_ClrWay.Items.AddRange(DordaVik.Common.CodeLists.Table("clr_way").Select().Select(r => r["Code"] + " " + r["Name"]).ToArray());
 
             cbxValid.SelectedIndex = 0;
             cbValid_2.SelectedIndex = 0;
@@ -69,16 +65,14 @@ namespace DordaVik.Forms
         }
 
         /// <summary>
-        /// 编码列表（Code、Name），首行为空表示不限
+        /// 国家医保编码列表（Code、Name），首行为空表示不限
         /// </summary>
-        private static DataTable codeTable(string[] items)
+        private static DataTable codeTable(string name)
         {
-            DataTable dt = new DataTable();
-            dt.Columns.Add("Code");
-            dt.Columns.Add("Name");
-            dt.Rows.Add("", "");
-            foreach (string item in items)
-                dt.Rows.Add(item.Substring(0, item.IndexOf(' ')), item.Substring(item.IndexOf(' ') + 1));
+            DataTable dt = DordaVik.Common.CodeLists.Table(name);
+            DataRow any = dt.NewRow();
+            any.ItemArray = new object[] { "", "" };
+            dt.Rows.InsertAt(any, 0);
             return dt;
         }
 

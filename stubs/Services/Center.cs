@@ -25,6 +25,7 @@ namespace DordaVik.Services
             db.Run("create table if not exists CenterVisit (mdtrt_id text primary key, psn_no text, valid text, dscg text)", null);
             db.Run("create table if not exists CenterFee (mdtrt_id text, feedetl_sn text, chrg_bchno text, amount text)", null);
             db.Run("create table if not exists CenterSetl (setl_id text primary key, mdtrt_id text, valid text, setlinfo text)", null);
+            db.Run("create table if not exists CenterClearing (clr_appy_evt_id text primary key, valid text, data text)", null);
         }
 
         /// <summary>A JObject answer, or the bytes of a file (9102).</summary>
@@ -74,6 +75,21 @@ namespace DordaVik.Services
                 case "3101":
                 case "3102":
                     return Audit(input);
+                case "3201": // 对总账
+                    return CheckTotal((JObject)input["data"]);
+                case "3202": // 对明细账
+                    return CheckOne((JObject)input["data"]);
+                case "3203": // 清算申请
+                case "2801_A":
+                    return ApplyClearing((JObject)input["data"]);
+                case "3204": // 清算申请撤销
+                case "2802_A":
+                    return Change("update CenterClearing set valid = '0' where clr_appy_evt_id = @id and valid = '1'", Program.Str(input, "data.clr_appy_evt_id"), "不存在有效的清算申请");
+                case "2803_A": // 即时结算模式
+                    JObject mode = new JObject(new JProperty("admdvs", Program.Str(input, "data.admdvs")), new JProperty("clr_ym", Program.Str(input, "data.clr_ym")), new JProperty("cycl_type", "1"));
+                    return Program.CenterOk(new JObject(new JProperty("data", new JArray(mode))));
+                case "2804_A": // 清算申请查询
+                    return Clearings((JObject)input["data"]);
                 default:
                     if (IsCatalogue(funNO)) return Catalogue(funNO, input);
                     return Program.CenterFail("stand-in does not serve " + funNO);
@@ -281,6 +297,95 @@ namespace DordaVik.Services
             JObject setlinfo = new JObject();
             foreach (string name in new[] { "setl_id", "mdtrt_id", "psn_no" }) setlinfo.Add(name, data[name]);
             return Program.CenterOk(new JObject(new JProperty("setlinfo", setlinfo)));
+        }
+
+        /// <summary>The settlements it holds, as setlinfo objects with their valid flag.</summary>
+        private JObject[] Settlements()
+        {
+            return db.Rows("select valid, setlinfo from CenterSetl", null)
+                .Select(r => { JObject s = JObject.Parse((string)r["setlinfo"]); s["valid"] = r["valid"]; return s; }).ToArray();
+        }
+
+        private static decimal Amount(JToken jo, string name)
+        {
+            string text = Program.Str(jo, name);
+            return text == "" ? 0 : decimal.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        private static JObject Statement(string optins, bool balanced, string text)
+        {
+            JObject stmtinfo = new JObject();
+            stmtinfo.Add("setl_optins", optins);
+            stmtinfo.Add("stmt_rslt", balanced ? "0" : "1");
+            stmtinfo.Add("stmt_rslt_dscr", text);
+            return Program.CenterOk(new JObject(new JProperty("stmtinfo", stmtinfo)));
+        }
+
+        /// <summary>
+        /// The hospital's totals against the settlements it holds in the period, for the clearing
+        /// organ, clearing type and insurance type where given: the valid ones summed, a cancelled
+        /// one counted twice (the settlement and its reversal).
+        /// </summary>
+        private JObject CheckTotal(JObject data)
+        {
+            string begin = Program.Str(data, "stmt_begndate"), end = Program.Str(data, "stmt_enddate") + " 23:59:59";
+            JObject[] setls = Settlements().Where(s => string.CompareOrdinal(Program.Str(s, "setl_time"), begin) >= 0 && string.CompareOrdinal(Program.Str(s, "setl_time"), end) <= 0
+                && new[] { "clr_optins:setl_optins", "clr_type:clr_type", "insutype:insutype" }.All(k => Program.Str(data, k.Split(':')[1]) == "" || Program.Str(s, k.Split(':')[0]) == Program.Str(data, k.Split(':')[1]))).ToArray();
+            JObject[] valid = setls.Where(s => Program.Str(s, "valid") == "1").ToArray();
+            string diff = "";
+            foreach (string name in new[] { "medfee_sumamt", "fund_pay_sumamt", "acct_pay" })
+            {
+                decimal center = valid.Sum(s => Amount(s, name));
+                if (center != Amount(data, name)) diff += name + " 中心" + center + " 医院" + Amount(data, name) + "；";
+            }
+            int count = valid.Length + 2 * (setls.Length - valid.Length);
+            if (count != (int)Amount(data, "fixmedins_setl_cnt")) diff += "fixmedins_setl_cnt 中心" + count + " 医院" + Program.Str(data, "fixmedins_setl_cnt") + "；";
+            return Statement(Program.Str(data, "setl_optins"), diff == "", diff == "" ? "对账一致" : diff);
+        }
+
+        /// <summary>One settlement against the one it holds: the amounts and whether it is still valid.</summary>
+        private JObject CheckOne(JObject data)
+        {
+            JObject setl = Settlements().FirstOrDefault(s => Program.Str(s, "setl_id") == Program.Str(data, "setl_id"));
+            if (setl == null) return Statement("", false, "中心无此结算：" + Program.Str(data, "setl_id"));
+            string diff = "";
+            foreach (string name in new[] { "medfee_sumamt", "fund_pay_sumamt", "acct_pay" })
+                if (Amount(setl, name) != Amount(data, name)) diff += name + " 中心" + Amount(setl, name) + " 医院" + Amount(data, name) + "；";
+            if ((Program.Str(setl, "valid") == "1") != (Program.Str(data, "vali_flag") == "1")) diff += "中心结算" + (Program.Str(setl, "valid") == "1" ? "有效" : "已撤销") + "；";
+            return Statement(Program.Str(setl, "clr_optins"), diff == "", diff == "" ? "对账一致" : diff);
+        }
+
+        /// <summary>A clearing application, kept: output.result.clr_appy_evt_id "QS" + organ + month + number.</summary>
+        private JObject ApplyClearing(JObject data)
+        {
+            string id = "QS" + Program.Str(data, "clr_optins") + Program.Str(data, "setlym") + (db.Rows("select 1 from CenterClearing", null).Count + 1).ToString("D4");
+            data["clr_appy_evt_id"] = id;
+            db.Run("insert into CenterClearing (clr_appy_evt_id, valid, data) values (@clr_appy_evt_id, '1', @data)",
+                new JObject(new JProperty("clr_appy_evt_id", id), new JProperty("data", data)), "clr_appy_evt_id", "data");
+            return Program.CenterOk(new JObject(new JProperty("result", new JObject(new JProperty("clr_appy_evt_id", id)))));
+        }
+
+        /// <summary>The valid applications of a clearing organ and month, with type and way where given.</summary>
+        private JObject Clearings(JObject query)
+        {
+            JArray rows = new JArray();
+            foreach (JObject r in db.Rows("select data from CenterClearing where valid = '1'", null))
+            {
+                JObject a = JObject.Parse((string)r["data"]);
+                if (Program.Str(a, "clr_optins") != Program.Str(query, "clr_optins") || Program.Str(a, "setlym") != Program.Str(query, "clr_ym")
+                    || !Program.Str(a, "clr_type").StartsWith(Program.Str(query, "clr_type")) || !Program.Str(a, "clr_way").StartsWith(Program.Str(query, "clr_way").Trim()))
+                    continue;
+                JObject row = new JObject();
+                foreach (string name in new[] { "clr_appy_evt_id", "clr_optins", "clr_type", "medfee_sumamt", "fund_appy_sum", "cash_payamt", "acct_pay", "begndate", "enddate" }) row.Add(name, a[name]);
+                row.Add("fee_clr_id", "FQ" + a["clr_appy_evt_id"]);
+                row.Add("clr_ym", a["setlym"]);
+                row.Add("clr_psntime", a["psntime"]);
+                row.Add("hi_agre_sumfee", a["med_sumfee"]);
+                row.Add("clr_stas", "1");
+                row.Add("vali_flag", "1");
+                rows.Add(row);
+            }
+            return Program.CenterOk(new JObject(new JProperty("data", rows)));
         }
 
         /// <summary>

@@ -5,7 +5,8 @@
 // the envelope with data in plain and its properties in name order, compact. The keys of each appId are in
 // data/mobilepay.json. An error answer is {"code":-1,"message":...}, in plain.
 // Orders live in the platform's SQLite database, one row for each state, the latest counting. The order of
-// medOrgOrd X is ORDX, its settlement SETLX; the fund pays 70% of the fees, the patient the rest.
+// medOrgOrd X is ORDX, its settlement SETLX; the fund pays 70% of the fees, the patient the rest;
+// the insurance center keeps a paid order's settlement (CenterSetl) as it keeps its own.
 using System;
 using System.Linq;
 using System.Text;
@@ -88,6 +89,9 @@ namespace DordaVik.Services
             setlinfo.Add("acct_pay", 0m);
             setlinfo.Add("psn_cash_pay", sum - fund);
             setlinfo.Add("setl_time", "");
+            setlinfo.Add("clr_optins", Program.Str(data, "insuplc_admdvs"));
+            setlinfo.Add("clr_type", "11");
+            setlinfo.Add("clr_way", "1");
             JObject detail = new JObject();
             detail.Add("fund_pay_type", "310100");
             detail.Add("fund_payamt", fund);
@@ -110,6 +114,10 @@ namespace DordaVik.Services
             if (to == null) return Answer(order);
             order["ordStas"] = to;
             if (to == "PAID") order["setlinfo"]["setl_time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            // The fund's part is settled at the insurance center, which keeps it as it keeps its own settlements.
+            JObject setl = new JObject(new JProperty("setl_id", order["setlinfo"]["setl_id"]), new JProperty("mdtrt_id", order["setlinfo"]["mdtrt_id"]),
+                new JProperty("valid", to == "PAID" ? "1" : "0"), new JProperty("setlinfo", order["setlinfo"]));
+            db.Run("insert or replace into CenterSetl (setl_id, mdtrt_id, valid, setlinfo) values (@setl_id, @mdtrt_id, @valid, @setlinfo)", setl, "setl_id", "mdtrt_id", "valid", "setlinfo");
             return Save(order);
         }
 

@@ -42,6 +42,8 @@ namespace DordaVik.Services
                 + " Sumamt OwnPayAmount ActualPayDeductible OverLimitAmount PreSelfPayAmount InPolicyRangeAmount CivilserviceAllowancePay SeriousIllnessPay LargeExpensesSupplementPay MedicalAssistPay"
                 + " HospitalPartAmount OtherPay FundPaySumamt PersonPaySumamt PersonCashPay Balance AccountPaySumamt AccountMutualAidAmount ClearingOrgan ClearingWay ClearingType"
                 + " insuplc_admdvs InsuranceAreaCode ValidFlag BillType ReversalFlag CommercialRenFlag CommercialReimamt OccurTime");
+            Table("BS_MedInsuClearingRecord", "Hosp_Dr Interface_Dr InterfaceDr ApplyID OccurTime ClrWay ClrType ClearYearMonth PersonTime Sumamt MedAcceptSumamt FundPay CashPay AccountPay"
+                + " Begndate Enddate OthPlcFlag ValidFlag Operator InsuBusinessID");
             Table("BS_MedInsuSettlementDetail", "Hospital_Dr Interface_Dr updateUserID SettlementID MdtrtID fund_pay_type fund_pay_type_name inscp_scp_amt crt_payb_lmt_amt fund_payamt setl_proc_info OccurTime");
             if (Rows("select 1 from ItemMapping", null).Count == 0)
                 foreach (JProperty m in ((JObject)Program.Data("mapping.json")["mapping"]).Properties())
@@ -120,6 +122,11 @@ namespace DordaVik.Services
                 case "09010069":
                     JObject values = p["sqlParams"] as JObject ?? new JObject();
                     return Query(Regex.Replace(Program.Str(p, "sqlStr"), @"\bleft\s*\(", "\"left\"(", RegexOptions.IgnoreCase), values, values.Properties().Select(v => v.Name).ToArray());
+                case "09010067": // 清算记录，同一 ApplyID 的旧记录让位
+                    if (p["HospitalDr"] != null) p["Hosp_Dr"] = p["HospitalDr"];
+                    if (p["InterfaceDr"] != null) p["Interface_Dr"] = p["InterfaceDr"];
+                    Run("delete from BS_MedInsuClearingRecord where ApplyID = @ApplyID", p, "ApplyID");
+                    return InsertRow("BS_MedInsuClearingRecord", p);
                 default:
                     return Program.Fail("platform stand-in does not serve " + code);
             }

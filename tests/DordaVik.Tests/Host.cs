@@ -87,22 +87,35 @@ namespace DordaVik.Tests
         {
             string result = null;
             Exception error = null;
-            Queue<Func<Form, bool>> pending = new Queue<Func<Form, bool>>(answers);
+            LinkedList<Func<Form, bool>> pending = new LinkedList<Func<Form, bool>>(answers);
             Thread thread = new Thread(() =>
             {
                 System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 300 };
                 HashSet<Form> answered = new HashSet<Form>();
                 timer.Tick += (s, e) =>
                 {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                    Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.Visible && !answered.Contains(o));
+                    if (f == null || pending.Count == 0) return;
+                    // Taken from the line before it runs, and run after this tick (Mono does not tick
+                    // a timer again inside its own Tick), so that a message box it opens gets the next answer.
+                    Func<Form, bool> answer = pending.First.Value;
+                    pending.RemoveFirst();
+                    answered.Add(f);
+                    f.BeginInvoke(new Action(() =>
                     {
-                        if (pending.Count == 0 || answered.Contains(f) || !f.Visible) continue;
-                        if (pending.Peek()(f))
+                        try
                         {
-                            answered.Add(f);
-                            pending.Dequeue();
+                            if (answer(f)) return;
                         }
-                    }
+                        catch (Exception ex)
+                        {
+                            error = error ?? ex;
+                            f.Close();
+                            return;
+                        }
+                        pending.AddFirst(answer);
+                        answered.Remove(f);
+                    }));
                 };
                 timer.Start();
                 try
@@ -111,14 +124,14 @@ namespace DordaVik.Tests
                 }
                 catch (Exception ex)
                 {
-                    error = ex;
+                    error = error ?? ex;
                 }
                 timer.Stop();
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
             Assert.True(thread.Join(TimeSpan.FromSeconds(60)), "the call did not return");
-            if (error != null) throw error;
+            if (error != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
             Assert.Empty(pending);
             return result;
         }

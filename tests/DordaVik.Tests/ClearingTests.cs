@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DordaVik.Forms;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace DordaVik.Tests
+{
+    /// <summary>
+    /// AgentFun CheckAndClearing (issue 8): each tab of the check and clearing screen on the
+    /// outpatient settlement JSMZ2001 that the M5 example makes.
+    /// </summary>
+    public class ClearingTests
+    {
+        readonly List<string> messages = new List<string>();
+
+        public ClearingTests()
+        {
+            Host.AssertSuccess(Host.Call((b, s) => b.Settlement(s), Host.Example("Settlement_M5"), Credential.Use("02", "李四"),
+                Credential.OK<PatientInsuInfo>(), Credential.OK<OutpatientRegistration>(), Credential.OK<SettlementInfo>()));
+        }
+
+        /// <summary>
+        /// Opens the screen, lets work use it, closes it; each message box it shows is answered OK
+        /// and kept in messages.
+        /// </summary>
+        void Use(int messageBoxes, Action<Clearing> work)
+        {
+            List<Func<Form, bool>> answers = new List<Func<Form, bool>> { Host.On<Clearing>(f => { work(f); Named<Button>(f, "btnClose").PerformClick(); }) };
+            for (int i = 0; i < messageBoxes; i++) answers.Add(Host.MessageBox("OK", messages.Add));
+            Host.AssertError(Host.Call((b, s) => b.AgentFun(s), Host.Example("AgentFun_CheckAndClearing"), answers.ToArray()), "已退出对账清算界面");
+        }
+
+        static T Named<T>(Form f, string name) where T : Control
+        {
+            return Host.Find<T>(f).First(c => c.Name == name);
+        }
+
+        /// <summary>Shows a tab (Mono fills a date picker's text and clicks a button only when its tab shows).</summary>
+        static void Tab(Form f, int index)
+        {
+            Named<TabControl>(f, "tabControl1").SelectedIndex = index;
+            Application.DoEvents();
+        }
+
+        static void Menu(Form f, string grid, string item)
+        {
+            Named<DataGridView>(f, grid).ContextMenuStrip.Items[item].PerformClick();
+        }
+
+        /// <summary>Makes the row whose column has the value the current one.</summary>
+        static void Select(Form f, string grid, string column, string value)
+        {
+            DataGridView dgv = Named<DataGridView>(f, grid);
+            DataTable dt = (DataTable)dgv.DataSource;
+            int i = dt.Rows.IndexOf(dt.Select(column + " = '" + value + "'").Last());
+            dgv.CurrentCell = dgv.Rows[i].Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+        }
+
+        static DataTable Grid(Form f, string name)
+        {
+            return (DataTable)Named<DataGridView>(f, name).DataSource;
+        }
+
+        [Fact]
+        public void Settlement_summary_shows_its_records_and_checks_with_the_center()
+        {
+            JObject log = null;
+            Use(1, f =>
+            {
+                Tab(f, 0);
+                Named<Button>(f, "btnQuery").PerformClick();
+                Assert.NotEmpty(Grid(f, "dgvSettlSummary").Rows);
+                DataGridView summary = Named<DataGridView>(f, "dgvSettlSummary");
+                summary.CurrentCell = summary.Rows[0].Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+                typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(summary, new object[] { new DataGridViewCellEventArgs(0, 0) });
+                Assert.Contains("JSMZ2001", Grid(f, "dgvHisSettlRec").Rows.Cast<DataRow>().Select(r => r["SettlementID"].ToString()));
+
+                Named<Button>(f, "btnBatchCheck").PerformClick();
+                log = JObject.Parse(Named<RichTextBox>(f, "rtbCheckDetailLog").Text);
+                Menu(f, "dgvSettlSummary", "tsmHandCheck");
+            });
+            Assert.Equal("0", (string)log["output"]["stmtinfo"]["stmt_rslt"]);
+            Assert.DoesNotContain("不平", messages[0]);
+        }
+
+        [Fact]
+        public void Clearing_applies_records_and_withdraws_both_kinds_of_application()
+        {
+            Use(4, f =>
+            {
+                Tab(f, 1);
+                Named<Button>(f, "btnQueryClrSum").PerformClick();
+                Select(f, "dgvClearingSum", "clr_optins", "610104");
+                Menu(f, "dgvClearingSum", "tmsClearing_2");
+                Menu(f, "dgvClearingSum", "tms_Clearing2801A");
+
+                Tab(f, 2);
+                Named<Button>(f, "btnQueryClearing").PerformClick();
+                Select(f, "dgvClearingData", "InsuBusinessID", "3203");
+                Menu(f, "dgvClearingData", "tsmCancleClearing");
+                Select(f, "dgvClearingData", "InsuBusinessID", "2801_A");
+                Menu(f, "dgvClearingData", "tsmCancleClearing");
+                Named<Button>(f, "btnQueryClearing").PerformClick();
+                Assert.Equal(new[] { "-1", "-1" }, Grid(f, "dgvClearingData").Rows.Cast<DataRow>().Reverse().Take(2).Select(r => r["ValidFlag"].ToString()));
+
+                Named<Button>(f, "btnAddMonth").PerformClick();
+                DateTime start = Named<DateTimePicker>(f, "dpST_2").Value;
+                Assert.Equal(start.AddDays(1 - start.Day).AddMonths(1).AddMinutes(-1), Named<DateTimePicker>(f, "dpED_2").Value);
+            });
+            Assert.Equal(new[] { "清算成功", "即时结算成功", "撤销清算成功", "撤销即时结算申报成功" }, messages.Take(4));
+        }
+
+        [Fact]
+        public void Instant_clearing_needs_the_agency_then_finds_and_withdraws_the_application()
+        {
+            Use(5, f =>
+            {
+                Tab(f, 1);
+                Named<Button>(f, "btnQueryClrSum").PerformClick();
+                Select(f, "dgvClearingSum", "clr_optins", "610104");
+                Menu(f, "dgvClearingSum", "tms_Clearing2801A");
+
+                Tab(f, 4);
+                ComboBox type = Named<ComboBox>(f, "cbb_ClrType"), way = Named<ComboBox>(f, "cbb_ClrWay");
+                type.SelectedIndex = 0;
+                way.SelectedIndex = 0;
+                Named<Button>(f, "btbQuery").PerformClick();
+                Named<TextBox>(f, "tb_Admdvs").Text = "610104";
+                Named<Button>(f, "btbQuery").PerformClick();
+                Assert.NotEmpty(Grid(f, "dgv_2804_A").Rows);
+                Menu(f, "dgv_2804_A", "toolStripMenuItem2");
+
+                ((Sunny.UI.UIRadioButtonGroup)Named<Control>(f, "rbg_QueryType")).SelectedIndex = 1;
+                Named<Button>(f, "btbQuery").PerformClick();
+                Assert.Equal("610104", Grid(f, "dgv_2803_A").Rows[0]["admdvs"].ToString());
+            });
+            Assert.Equal(new[] { "即时结算成功", "经办机构/清算类别/清算方式,不能为空！", "即时结算申请查询成功", "即时结算申报撤销成功", "即时结算模式查询成功" }, messages.Take(5));
+        }
+
+        [Fact]
+        public void Other_place_check_checks_one_settlement_and_then_all()
+        {
+            Use(1, f =>
+            {
+                Tab(f, 3);
+                Named<Button>(f, "uiButton3").PerformClick();
+                Select(f, "dgvOthCheck", "SettlementID", "JSMZ2001");
+                Menu(f, "dgvOthCheck", "tsmOthPlcCheck");
+                Named<Button>(f, "uiButton2").PerformClick();
+                Assert.Contains("当前所有人员对账成功！", Named<RichTextBox>(f, "rtbOthCheckResultRecord").Text);
+            });
+            Assert.Equal("对账成功", messages[0]);
+        }
+    }
+}
