@@ -12,7 +12,7 @@ namespace DordaVik.Tests
 {
     /// <summary>
     /// AgentFun CheckAndClearing (issue 8): each tab of the check and clearing screen on the
-    /// outpatient settlement JSMZ2001 that the M5 example makes.
+    /// outpatient settlement JSMZ2001 that the M5 example makes (李四, insurance type 390).
     /// </summary>
     public class ClearingTests
     {
@@ -73,6 +73,7 @@ namespace DordaVik.Tests
             Use(1, f =>
             {
                 Tab(f, 0);
+                Named<ComboBox>(f, "cbxInsuType").SelectedValue = "390";
                 Named<Button>(f, "btnQuery").PerformClick();
                 Assert.NotEmpty(Grid(f, "dgvSettlSummary").Rows);
                 DataGridView summary = Named<DataGridView>(f, "dgvSettlSummary");
@@ -84,7 +85,7 @@ namespace DordaVik.Tests
                 log = JObject.Parse(Named<RichTextBox>(f, "rtbCheckDetailLog").Text);
                 Menu(f, "dgvSettlSummary", "tsmHandCheck");
             });
-            Assert.Equal("0", (string)log["output"]["stmtinfo"]["stmt_rslt"]);
+            Assert.True((string)log["output"]["stmtinfo"]["stmt_rslt"] == "0", log.ToString());
             Assert.DoesNotContain("不平", messages[0]);
         }
 

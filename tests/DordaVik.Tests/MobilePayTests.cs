@@ -69,8 +69,12 @@ namespace DordaVik.Tests
         [Fact]
         public void M6CallBack_records_the_reported_order_and_answers_the_report()
         {
-            JObject answer = Settle("M6CallBack");
+            string bill = NewBill();
+            JObject paid = Settle("M6", Bill(bill));
+            // The payment center's report of that order, sealed with the example's keys as the center seals it.
+            JObject answer = Settle("M6CallBack", r => r["params"][0] = JObject.Parse(DordaVik.Helper.JsonHelper.setMPCenterInpar("callback", (JObject)paid["result"])));
             Assert.True((int?)answer["code"] == 0, answer.ToString());
+            Assert.Single(Host.Rows("select * from BS_MedInsuSettlement where SettlementID = 'SETL" + bill + "' and ValidFlag = '1'"));
         }
 
         [Fact]
