@@ -291,12 +291,25 @@ namespace DordaVik.Business
         }
 
         /// <summary>
-        /// 执行 joSql.sqlStr 查询结算信息，返回平台返回值（result.data 为各行）
+        /// 按中心的结算信息（5203 output.setlinfo）更新平台上该就诊的有效结算单，返回平台返回值
+        /// </summary>
+        public JObject updateSettlement(string admID, JToken setlinfo)
+        {
+            JObject param = baseParam();
+            param.Add("AdmID", admID);
+            for (int i = 0; i < settlementColumns.Length; i += 2)
+                param[settlementColumns[i]] = setlinfo[settlementColumns[i + 1]];
+            return call("09010044", param, "更新结算信息");
+        }
+
+        /// <summary>
+        /// 执行 joSql.sqlStr 查询结算信息（joSql.sqlParams 中的值作 @名 参数），返回平台返回值（result.data 为各行）
         /// </summary>
         public JObject QuerySettlementInfo(JObject joSql)
         {
             JObject param = baseParam();
             param.Add("sqlStr", joSql["sqlStr"]);
+            if (joSql["sqlParams"] != null) param.Add("sqlParams", joSql["sqlParams"]);
             return call("09010059", param, "查询结算信息");
         }
     }

@@ -74,6 +74,10 @@ namespace DordaVik.Services
                 case "3101":
                 case "3102":
                     return Audit(input);
+                case "5203": // 结算信息查询
+                case "5601_A": // 结算单：门诊、住院
+                case "5601_B":
+                    return HeldSettlement(funNO, input);
                 default:
                     if (IsCatalogue(funNO)) return Catalogue(funNO, input);
                     return Program.CenterFail("stand-in does not serve " + funNO);
@@ -281,6 +285,47 @@ namespace DordaVik.Services
             JObject setlinfo = new JObject();
             foreach (string name in new[] { "setl_id", "mdtrt_id", "psn_no" }) setlinfo.Add(name, data[name]);
             return Program.CenterOk(new JObject(new JProperty("setlinfo", setlinfo)));
+        }
+
+        /// <summary>
+        /// A settlement the center holds: for 5203 its setlinfo, for 5601_A/5601_B its bill as a PDF.
+        /// </summary>
+        private object HeldSettlement(string funNO, JObject input)
+        {
+            JArray held = db.Rows("select setlinfo from CenterSetl where setl_id = @setl_id", input["data"] as JObject, "setl_id");
+            if (held.Count == 0) return Program.CenterFail("未查询到结算信息：" + Program.Str(input, "data.setl_id"));
+            JObject setlinfo = JObject.Parse((string)held[0]["setlinfo"]);
+            return funNO == "5203" ? Program.CenterOk(new JObject(new JProperty("setlinfo", setlinfo))) : (object)Bill(setlinfo);
+        }
+
+        /// <summary>
+        /// A one-page PDF, written by hand: the settlement's ids and amounts as lines of text in
+        /// Helvetica, the person's name (not ASCII) as the document's title.
+        /// </summary>
+        private static byte[] Bill(JObject setlinfo)
+        {
+            StringBuilder text = new StringBuilder("BT /F1 12 Tf 50 790 Td 18 TL (Settlement bill) Tj");
+            foreach (string name in new[] { "setl_id", "mdtrt_id", "psn_no", "setl_time", "medfee_sumamt", "fund_pay_sumamt", "acct_pay", "psn_cash_pay" })
+                text.Append(" T* (" + name + ": " + Program.Str(setlinfo, name) + ") Tj");
+            text.Append(" ET");
+            string title = string.Concat(Encoding.BigEndianUnicode.GetBytes(Program.Str(setlinfo, "psn_name")).Select(b => b.ToString("X2")));
+            string[] objects = {
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Resources << /Font << /F1 4 0 R >> >> /Contents 5 0 R >>",
+                "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>",
+                "<< /Length " + text.Length + " >>\nstream\n" + text + "\nendstream",
+                "<< /Title <FEFF" + title + "> >>" };
+            StringBuilder pdf = new StringBuilder("%PDF-1.4\n");
+            StringBuilder xref = new StringBuilder("xref\n0 " + (objects.Length + 1) + "\n0000000000 65535 f \n");
+            for (int i = 0; i < objects.Length; i++)
+            {
+                xref.Append(pdf.Length.ToString("D10") + " 00000 n \n");
+                pdf.Append((i + 1) + " 0 obj\n" + objects[i] + "\nendobj\n");
+            }
+            int start = pdf.Length;
+            pdf.Append(xref + "trailer\n<< /Size " + (objects.Length + 1) + " /Root 1 0 R /Info 6 0 R >>\nstartxref\n" + start + "\n%%EOF\n");
+            return Encoding.ASCII.GetBytes(pdf.ToString());
         }
 
         /// <summary>

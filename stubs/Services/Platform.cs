@@ -114,6 +114,12 @@ namespace DordaVik.Services
                     reversal["BillType"] = -1;
                     reversal["ValidFlag"] = 0;
                     return InsertRow("BS_MedInsuSettlement", reversal);
+                case "09010044": // 按中心的结算信息更新该就诊的有效结算单：p 中是表列的各项
+                    string[] changed = Columns("BS_MedInsuSettlement", p).Where(n => n != "SettlementID" && n != "AdmID").ToArray();
+                    if (Run("update BS_MedInsuSettlement set " + string.Join(", ", changed.Select(c => c + " = @" + c))
+                        + " where SettlementID = @SettlementID and AdmID = @AdmID and BillType = '1' and ValidFlag = '1'", p, changed.Concat(new[] { "SettlementID", "AdmID" }).ToArray()) == 0)
+                        return Program.Fail("云医保平台无该就诊该结算的有效记录：" + Program.Str(p, "SettlementID"));
+                    return Program.Ok(new JObject());
                 case "09010059": // 执行给定的 SQL，sqlParams 中的值作参数；LEFT 在 SQLite 中是关键字，left( 改为 "left"(
                 case "09010061":
                 case "09010068":
@@ -203,8 +209,14 @@ namespace DordaVik.Services
         /// <summary>One row of those values in p that are columns of the table.</summary>
         private JObject InsertRow(string table, JObject p)
         {
+            return Insert(table, p, Columns(table, p));
+        }
+
+        /// <summary>The columns of the table, ID and CreateTime left out, that have a value in p.</summary>
+        private string[] Columns(string table, JObject p)
+        {
             JArray columns = Rows("pragma table_info(" + table + ")", null);
-            return Insert(table, p, columns.Select(c => (string)c["name"]).Where(n => n != "ID" && n != "CreateTime" && p[n] != null).ToArray());
+            return columns.Select(c => (string)c["name"]).Where(n => n != "ID" && n != "CreateTime" && p[n] != null).ToArray();
         }
 
         /// <summary>One row of the named columns from p, with CreateTime now.</summary>

@@ -44,13 +44,13 @@ namespace DordaVik.Tests
     /// </summary>
     public class OutpatientSettlementTests
     {
-        static JObject Settle(string kind, Func<Form, bool> onSettlementInfo)
+        internal static JObject Settle(string kind, Func<Form, bool> onSettlementInfo)
         {
             return Host.Call((b, s) => b.Settlement(s), Host.Example("Settlement_M5"), Credential.Use(kind, "李四"),
                 Credential.OK<PatientInsuInfo>(), Credential.OK<OutpatientRegistration>(), onSettlementInfo);
         }
 
-        static JObject Cancel(params Func<Form, bool>[] answers)
+        internal static JObject Cancel(params Func<Form, bool>[] answers)
         {
             return Host.Call((b, s) => b.Settlement(s), Host.Example("Settlement_M5C"), answers);
         }
