@@ -2,7 +2,7 @@
 # Installs what is missing, builds, starts the stand-ins and runs the tests under Xvfb.
 source "$(dirname "$0")/scripts/env.sh"
 status=0
-xvfb-run -a -s "-screen 0 1280x1024x24" mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+xvfb-run -a -s "-screen 0 1280x1024x24" mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
   tests/DordaVik.Tests/bin/Debug/net48/DordaVik.Tests.dll -noshadow -xml out/tests.xml "$@" || status=$?
 python3 -c "
 import xml.etree.ElementTree as t
