@@ -3,7 +3,7 @@
 source "$(dirname "$0")/scripts/env.sh"
 status=0
 xvfb-run -a -s "-screen 0 1280x1024x24" mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
-  tests/DordaVik.Tests/bin/Debug/net48/DordaVik.Tests.dll -noshadow -xml out/tests.xml "$@" || status=$?
+  tests/DordaVik.Tests/bin/Debug/net48/DordaVik.Tests.dll -noshadow -noappdomain -xml out/tests.xml "$@" || status=$?
 python3 -c "
 import xml.etree.ElementTree as t
 a=t.parse('out/tests.xml').getroot().find('assembly')

@@ -19,7 +19,7 @@ namespace DordaVik.Tests
     /// </summary>
     static class Host
     {
-        public static readonly string Examples = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../examples"));
+        public static readonly string Examples = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Host).Assembly.Location), "../../../../../examples"));
 
         public static JObject Example(string name)
         {

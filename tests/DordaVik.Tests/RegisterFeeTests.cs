@@ -50,7 +50,7 @@ namespace DordaVik.Tests
     /// </summary>
     sealed class Switch : IDisposable
     {
-        private readonly string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "INSUConfigure.ini");
+        private readonly string path = Path.Combine(Path.GetDirectoryName(typeof(Host).Assembly.Location), "INSUConfigure.ini");
         private readonly string saved;
 
         public Switch(string key)
