@@ -50,7 +50,7 @@ namespace DordaVik.Forms
                 group += " BillType,";
             }
 
-            sqlstr += $" FROM BS_MedInsuSettlement WHERE Hospital_Dr={dtb.Rows[currentRowIndex]["HospitalDr"].ToString()}";
+            sqlstr += $" FROM BS_MedInsuSettlement WHERE Hospital_Dr={(currentRowIndex < 0 ? Global.inf.hospitalDr.ToString() : dtb.Rows[currentRowIndex]["HospitalDr"].ToString())}";
             sqlstr += $" and OccurTime>'{dpST.Text}'";
             sqlstr += $" and OccurTime<'{dpED.Text}'";
             if (cbxInterface.Text != "")
@@ -85,7 +85,7 @@ namespace DordaVik.Forms
             //去掉冲正掉的记录
             sqlstr += $" AND ReversalFlag<>1 ";
 
-            group = group.Remove(group.Length - 1, 1);
+            group = group.EndsWith(",") ? group.Remove(group.Length - 1, 1) : "";
             sqlstr += group;
 
             JObject jo = new JObject();
@@ -156,7 +156,11 @@ namespace DordaVik.Forms
         {
             JObject joInpar = JObject.Parse(this.rtbCheckDetailLog.Text);
             InvokeHelper invkHelper = new InvokeHelper();
-            JObject joRtn = invkHelper.invokeCenterService("3201", JsonHelper.setCenterInpar("3202", joInpar.ToString()));
+            JObject joRtn = invkHelper.invokeCenterService("3201", JsonHelper.setCenterInpar("3201", joInpar.ToString()));
+            string error;
+            if (JsonHelper.parseCenterRtnValue(joRtn, out error) == 0)
+                error = JsonHelper.getDestValue(joRtn, "output.stmtinfo.stmt_rslt") == "0" ? "平" : "不平：" + JsonHelper.getDestValue(joRtn, "output.stmtinfo.stmt_rslt_dscr");
+            MessageBox.Show(error, "对账结果");
         }
         #endregion
 
@@ -234,11 +238,11 @@ namespace DordaVik.Forms
         private void uiButton3_Click(object sender, EventArgs e)
         {
             string sqlstr = "SELECT * ";
-            sqlstr += $" FROM  BS_MedInsuSettlement WHERE Hospital_Dr={Global.inf.interfaceDr.ToString()}";
+            sqlstr += $" FROM  BS_MedInsuSettlement WHERE Hospital_Dr={Global.inf.hospitalDr.ToString()}";
             sqlstr += $" and OccurTime>'{this.dpST_O.Text}'";
             sqlstr += $" and OccurTime<'{this.dpED_O.Text}'";
             sqlstr += $" and Interface_dr =1";
-            sqlstr += $" and (left(InsuranceAreaCode,4)<>'4199' and left(InsuranceAreaCode,4)<>'4101')";
+            sqlstr += $" and (left(InsuranceAreaCode,4)<>'6199' and left(InsuranceAreaCode,4)<>'6101')";
             if (cbxClrType_O.Text != "")
             {
                 sqlstr += $" and ClearingType ='{this.cbxClrType_O.SelectedValue?.ToString()}'";

@@ -37,7 +37,7 @@ namespace DordaVik.Forms
             DataRow row = dtSum.Rows[dgvSettlSummary.CurrentRow.Index];
             DataTable dtb = (DataTable)cbxInterface.DataSource;
             JObject values = new JObject();
-            values.Add("HospitalDr", dtb.Rows[cbxInterface.SelectedIndex]["HospitalDr"].ToString());
+            values.Add("HospitalDr", cbxInterface.SelectedIndex < 0 ? Global.inf.hospitalDr.ToString() : dtb.Rows[cbxInterface.SelectedIndex]["HospitalDr"].ToString());
             values.Add("ST", dpST.Text);
             values.Add("ED", dpED.Text);
             values.Add("Interface_Dr", cbxInterface.Text != "" ? dtb.Rows[cbxInterface.SelectedIndex]["ID"].ToString() : "");

@@ -126,9 +126,7 @@ namespace DordaVik.Forms
             outline.Add("ClrType", data.Rows[i]["clr_type"].ToString());
             outline.Add("ClearYearMonth", dpST_2.Value.ToString("yyyyMM"));
             outline.Add("PersonTime", data.Rows[i]["psntime"].ToString());
-            outline.Add("Sumamt", data.Rows[i]["med_sumfee"].ToString());
-            // Both Sumamt and MedAcceptSumamt take med_sumfee; medfee_sumamt is sent to the center
-            // but not stored.
+            outline.Add("Sumamt", data.Rows[i]["medfee_sumamt"].ToString());
             outline.Add("MedAcceptSumamt", data.Rows[i]["med_sumfee"].ToString());
             outline.Add("FundPay", data.Rows[i]["fund_appy_sum"].ToString());
             outline.Add("CashPay", data.Rows[i]["cash_payamt"].ToString());

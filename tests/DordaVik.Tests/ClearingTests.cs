@@ -70,7 +70,7 @@ namespace DordaVik.Tests
         public void Settlement_summary_shows_its_records_and_checks_with_the_center()
         {
             JObject log = null;
-            Use(1, f =>
+            Use(2, f =>
             {
                 Tab(f, 0);
                 Named<ComboBox>(f, "cbxInsuType").SelectedValue = "390";
@@ -84,9 +84,20 @@ namespace DordaVik.Tests
                 Named<Button>(f, "btnBatchCheck").PerformClick();
                 log = JObject.Parse(Named<RichTextBox>(f, "rtbCheckDetailLog").Text);
                 Menu(f, "dgvSettlSummary", "tsmHandCheck");
+
+                // No grouping and no interface chosen: one total of every interface.
+                Sunny.UI.UICheckBoxGroup groups = (Sunny.UI.UICheckBoxGroup)Named<Control>(f, "cbgGroupSet");
+                for (int i = 0; i < 5; i++) groups.SetItemCheckState(i, false);
+                Named<ComboBox>(f, "cbxInterface").SelectedIndex = -1;
+                Named<Button>(f, "btnQuery").PerformClick();
+                Assert.Single(Grid(f, "dgvSettlSummary").Rows);
+                summary.CurrentCell = summary.Rows[0].Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+                typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(summary, new object[] { new DataGridViewCellEventArgs(0, 0) });
+                Assert.Contains("JSMZ2001", Grid(f, "dgvHisSettlRec").Rows.Cast<DataRow>().Select(r => r["SettlementID"].ToString()));
             });
             Assert.True((string)log["output"]["stmtinfo"]["stmt_rslt"] == "0", log.ToString());
             Assert.DoesNotContain("不平", messages[0]);
+            Assert.Equal("平", messages[1]);
         }
 
         [Fact]
@@ -143,19 +154,42 @@ namespace DordaVik.Tests
             Assert.Equal(new[] { "即时结算成功", "经办机构/清算类别/清算方式,不能为空！", "即时结算申请查询成功", "即时结算申报撤销成功", "即时结算模式查询成功" }, messages.Take(5));
         }
 
-        [Fact]
-        public void Other_place_check_checks_one_settlement_and_then_all()
+        /// <summary>
+        /// The outpatient settlement JSMZ4001 of 王五, insured in 610402 (HIS admission 4001), or
+        /// the request that cancels it.
+        /// </summary>
+        static JObject OtherPlace(string example)
         {
-            Use(1, f =>
+            JObject request = Host.Example(example);
+            request["params"][0]["admID"] = "4001";
+            if (request["insuAdmObj"] != null)
+                request["insuAdmObj"] = new JObject { { "psn_no", "61000000000000000003" }, { "mdtrt_id", "MZ4001" }, { "setl_id", "JSMZ4001" }, { "insuplc_admdvs", "610402" } };
+            return request;
+        }
+
+        [Fact]
+        public void Other_place_check_lists_only_other_places_and_checks_one_settlement_and_then_all()
+        {
+            Host.AssertSuccess(Host.Call((b, s) => b.Settlement(s), OtherPlace("Settlement_M5"), Credential.Use("02", "王五"),
+                Credential.OK<PatientInsuInfo>(), Credential.OK<OutpatientRegistration>(), Credential.OK<SettlementInfo>()));
+            try
             {
-                Tab(f, 3);
-                Named<Button>(f, "uiButton3").PerformClick();
-                Select(f, "dgvOthCheck", "SettlementID", "JSMZ2001");
-                Menu(f, "dgvOthCheck", "tsmOthPlcCheck");
-                Named<Button>(f, "uiButton2").PerformClick();
-                Assert.Contains("当前所有人员对账成功！", Named<RichTextBox>(f, "rtbOthCheckResultRecord").Text);
-            });
-            Assert.Equal("对账成功", messages[0]);
+                Use(1, f =>
+                {
+                    Tab(f, 3);
+                    Named<Button>(f, "uiButton3").PerformClick();
+                    Assert.DoesNotContain("JSMZ2001", Grid(f, "dgvOthCheck").Rows.Cast<DataRow>().Select(r => r["SettlementID"].ToString()));
+                    Select(f, "dgvOthCheck", "SettlementID", "JSMZ4001");
+                    Menu(f, "dgvOthCheck", "tsmOthPlcCheck");
+                    Named<Button>(f, "uiButton2").PerformClick();
+                    Assert.Contains("当前所有人员对账成功！", Named<RichTextBox>(f, "rtbOthCheckResultRecord").Text);
+                });
+                Assert.Equal("对账成功", messages[0]);
+            }
+            finally
+            {
+                Host.Call((b, s) => b.Settlement(s), OtherPlace("Settlement_M5C"));
+            }
         }
     }
 }
