@@ -174,6 +174,7 @@ namespace DordaVik.Helper
         {
             string postData = "";
             JObject jo = new JObject();
+            Stream LocalStream = null;
 
             try
             {
@@ -223,7 +224,6 @@ namespace DordaVik.Helper
                 //响应的文件流
                 Stream ServerStream;
                 ServerStream = resp.GetResponseStream();
-                Stream LocalStream;
                 LocalStream = new FileStream(filePath, FileMode.Create);
                 byte[] DataArray;
                 DataArray = new byte[1024];
@@ -247,6 +247,10 @@ namespace DordaVik.Helper
                 jo.Add("infcode", -1);
                 jo.Add("err_msg", "invokeCenterServiceSavePDF(1):" + ex.Message);
                 return jo;
+            }
+            finally
+            {
+                if (LocalStream != null) LocalStream.Close();
             }
         }
 
@@ -327,6 +331,7 @@ namespace DordaVik.Helper
             string postData = string.Empty;
             int errorCode = 0;
             string errorMessage = "";
+            FileStream fileStream = null;
 
             try
             {
@@ -344,7 +349,7 @@ namespace DordaVik.Helper
                     File.Delete(filePath);
                 }
 
-                FileStream fileStream = new FileStream(filePath, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
+                fileStream = new FileStream(filePath, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
 
                 Global.curEvt.URL = Global.inf.centerURL;
                 Global.curEvt.URL = comp.getFunNoInsuURL(funNO);
@@ -369,6 +374,7 @@ namespace DordaVik.Helper
                     outstream = null;
                     errorCode = -100;
                     errorMessage = "连接服务器失败!";
+                    throw new Exception(errorMessage);
                 }
 
                 outstream.Write(posts, 0, posts.Length);
@@ -409,6 +415,7 @@ namespace DordaVik.Helper
             }
             finally
             {
+                if (fileStream != null) fileStream.Close();
                 Global.writeLog("DownloadCenterFile(" + Global.curEvt.URL + ")", data, postData);
             }
         }

@@ -65,6 +65,16 @@ namespace DordaVik.Tests
         }
 
         [Fact]
+        public void DirectoryDownload_with_the_file_server_unreachable_reports_the_failed_connection()
+        {
+            using (new Switch("9102=http://127.0.0.1:18080/", "9102=http://127.0.0.1:1/"))
+            {
+                JObject answer = Host.Call((b, s) => b.Download(s), Host.Example("Download_Directory"));
+                Host.AssertError(answer, "连接服务器失败!");
+            }
+        }
+
+        [Fact]
         public void DictionayDownload_returns_the_center_list()
         {
             JObject answer = Host.Call((b, s) => b.Download(s), Host.Example("Download_Dictionary"));
