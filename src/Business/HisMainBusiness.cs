@@ -552,9 +552,7 @@ namespace DordaVik.Business
                 {
                     Global.pat.mdtrtcertType = "01";
                     Global.pat.certType = "01";
-                    // chooseCardForm is never shown here, so PatName is whatever the new form
-                    // starts with.
-                    if (cardReader.CertDecode(chooseCardForm.PatName, Global.user.ID, Global.inf.hospitalNO, Global.pat.mdtrtarea_admvs, out cert, out psn_cert_no) != 0)
+                    if (cardReader.CertDecode(Global.pat.name, Global.user.ID, Global.inf.hospitalNO, Global.pat.mdtrtarea_admvs, out cert, out psn_cert_no) != 0)
                     {
                         outParam = "调用医保电子凭证失败：" + cert;
                         return -1;
@@ -1202,8 +1200,8 @@ namespace DordaVik.Business
                 if (f.ShowDialog() == DialogResult.OK)
                 {
                     #region
-                    string dscg_maindiag_code = "";
-                    string dscg_maindiag_name = "";
+                    string dscg_maindiag_code = f.diseCodg;
+                    string dscg_maindiag_name = f.diseName;
                     if (string.IsNullOrEmpty(f.diseCodg))
                     {
                         dscg_maindiag_code = JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.dscg_maindiag_code");
@@ -1598,8 +1596,8 @@ namespace DordaVik.Business
                 #endregion
                 if (f.ShowDialog() == DialogResult.OK)
                 {
-                    string dscg_maindiag_code = "";
-                    string dscg_maindiag_name = "";
+                    string dscg_maindiag_code = f.diseCodg;
+                    string dscg_maindiag_name = f.diseName;
                     // Here the HIS discharge diagnosis fills in only when the form left it empty,
                     // for any med_type.
                     if (string.IsNullOrEmpty(f.diseCodg))
@@ -1858,8 +1856,7 @@ namespace DordaVik.Business
                 // the caller copied in from an earlier step.
                 if (Global.pat.insuplc_admdvs != "")
                 {
-                    // If either value is shorter than four characters, Substring throws. The catch
-                    // only logs, so pat may be partly filled.
+                    // If either value is shorter than four characters, Substring throws.
                     if (Global.pat.insuplc_admdvs.Substring(0, 4) != Global.inf.areaCode.Substring(0, 4))
                     {
                         // The replacement changes the global area code for every later request in
@@ -1870,10 +1867,9 @@ namespace DordaVik.Business
             }
             catch (Exception ex)
             {
-                // Errors are logged and swallowed. The caller gets a partly filled pat with no
-                // failure signal.
+                // Errors are logged and handed on to the caller, which reports them.
                 Global.writeLog("GetRegPatInfo(" + businessType + ")", JsonHelper.Compress(joInparam), "PAT结构体设置异常：" + ex.Message);
-                return;
+                throw;
             }
 
         }
@@ -1923,7 +1919,7 @@ namespace DordaVik.Business
             catch (Exception ex)
             {
                 Global.writeLog("GetFeeHisInfo(" + businessType + ")", JsonHelper.Compress(joInparam), "PAT结构体设置异常：" + ex.Message);
-                return;
+                throw;
             }
         }
         /// <summary>
@@ -2082,9 +2078,8 @@ namespace DordaVik.Business
                     pat.insuplc_admdvs = JsonHelper.getDestValue(joInparam, "insuAdmObj.insuplc_admdvs");
                     pat.name = JsonHelper.getDestValue(joInparam, "insuAdmObj.psn_name");
                     pat.billID = JsonHelper.getDestValue(joInparam, "params[0].billID");
-                    // Z5 parses disDateTime unconditionally, so a blank discharge time throws here
-                    // before the guarded parse below is reached.
-                    Global.Set.hisDischargeTime = Convert.ToDateTime(JsonHelper.getDestValue(joInparam, "insuAdmObj.disDateTime")).ToString("yyyy-MM-dd HH:mm:ss");
+                    if (!string.IsNullOrEmpty(JsonHelper.getDestValue(joInparam, "insuAdmObj.disDateTime")))
+                        Global.Set.hisDischargeTime = Convert.ToDateTime(JsonHelper.getDestValue(joInparam, "insuAdmObj.disDateTime")).ToString("yyyy-MM-dd HH:mm:ss");
                     Global.Set.minpacunt_drug_trac_cnt = JsonHelper.getDestValue(joInparam, "insuAdmObj.minpacunt_drug_trac_cnt");
                     Global.Set.mcs_trac_cnt = JsonHelper.getDestValue(joInparam, "insuAdmObj.mcs_trac_cnt");
                     //住院天数

@@ -37,8 +37,16 @@ namespace DordaVik.Tests
             {
                 Inpatient.Register();
                 Inpatient.Upload();
-                JObject answer = PreSettle();
+                string disease = null;
+                JObject answer = Host.Call((b, s) => b.Settlement(s), Host.Example("Settlement_Z4"), Host.On<OutpatientRegistration>(f =>
+                {
+                    f.dblkcbxDisease.SelectedIndex = 0;
+                    disease = (string)f.dblkcbxDisease.SelectedValue;
+                    f.btnOK.PerformClick();
+                }), Credential.OK<SettlementInfo>());
                 Assert.Equal("预结算成功", (string)answer["errorMessage"]);
+                JObject discharge = JObject.Parse((string)Host.Rows("select inParam from CenterLog where inParam like '%\"infno\":\"2402\"%' order by rowid desc limit 1")[0]["inParam"]);
+                Assert.Equal(disease, (string)discharge["input"]["dscginfo"]["dise_codg"]);
                 Assert.Single(Host.Rows("select * from CenterVisit where mdtrt_id = 'ZY1001' and dscg = '1'"));
                 Assert.Single(Host.Rows("select * from HisInsuRecord where admID = '1001' and kind = 'presettlement' and valid = '1' and body like '%\"medfee_sumamt\":1161.6%'"));
             }

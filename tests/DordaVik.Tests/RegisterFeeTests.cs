@@ -46,17 +46,22 @@ namespace DordaVik.Tests
     }
 
     /// <summary>
-    /// Turns a [Setting] switch of INSUConfigure.ini beside the plug-in on, until disposed.
+    /// Turns a [Setting] switch of INSUConfigure.ini beside the plug-in on, or puts one text of it
+    /// in place of another, until disposed.
     /// </summary>
     sealed class Switch : IDisposable
     {
         private readonly string path = Path.Combine(Path.GetDirectoryName(typeof(Host).Assembly.Location), "INSUConfigure.ini");
         private readonly string saved;
 
-        public Switch(string key)
+        public Switch(string key) : this(key + "=0", key + "=1")
+        {
+        }
+
+        public Switch(string text, string replacement)
         {
             saved = File.ReadAllText(path);
-            File.WriteAllText(path, saved.Replace(key + "=0", key + "=1"));
+            File.WriteAllText(path, saved.Replace(text, replacement));
         }
 
         public void Dispose()
@@ -95,6 +100,17 @@ namespace DordaVik.Tests
             JObject request = Host.Example("Register_Z2");
             request["params"][0]["admID"] = "3001";
             Host.AssertError(Host.Call((b, s) => b.Register(s), request), "校验HIS与医保姓名是否一致");
+        }
+
+        [Fact]
+        public void Z2_and_Z3_with_an_admission_id_that_is_not_a_number_fail()
+        {
+            JObject register = Host.Example("Register_Z2");
+            register["params"][0]["admID"] = "A1001";
+            Host.AssertError(Host.Call((b, s) => b.Register(s), register), "Register 发生异常");
+            JObject upload = Host.Example("FeeUpload_Z3");
+            upload["insuAdmObj"]["admID"] = "A1001";
+            Host.AssertError(Host.Call((b, s) => b.FeeUpload(s), upload), "FeeUpload 交易");
         }
 
         [Fact]
