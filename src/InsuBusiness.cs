@@ -1109,6 +1109,7 @@ namespace DordaVik
                         if (mIS.cancleSettlement(sMdtrt, out errMsg) != 0)  // 取消云平台结算信息
                         {
                             outParam = JsonHelper.setExceptionJson(-1, "取消平台结算信息", errMsg).ToString();
+                            if (sMdtrt != "YC") return outParam;
                         }
 
                         // After a forced cancel ("YC"), the centre fee upload and the registration

@@ -107,6 +107,16 @@ namespace DordaVik.Tests
         }
 
         [Fact]
+        public void M5C_stops_when_the_platform_cannot_cancel_its_settlement()
+        {
+            Settle("02", Credential.OK<SettlementInfo>());
+            Host.Rows("update BS_MedInsuSettlement set ValidFlag = '0' where SettlementID = 'JSMZ2001' and BillType = '1'");
+            JObject answer = Cancel();
+            Host.AssertError(answer, "取消平台结算信息");
+            Assert.Single(Host.Rows("select * from HisInsuRecord where admID = '2001' and kind = 'settlement' and valid = '1'"));
+        }
+
+        [Fact]
         public void A_second_M5C_offers_the_HIS_refund_of_a_settlement_the_center_has_reversed()
         {
             Settle("02", Credential.OK<SettlementInfo>());
