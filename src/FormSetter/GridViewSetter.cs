@@ -640,7 +640,6 @@ namespace DordaVik.FormSetter {
             AddDGVColumn(dgv, "清算类型", "ClearingType", 120);
             AddDGVColumn(dgv, "有效标志", "ValidFlag", 120);
             AddDGVColumn(dgv, "就诊类型", "admType", 120);
-            AddDGVColumn(dgv, "参保地", "insuplc_admdvs", 120);
         }
         /// <summary>
         /// 配置表格 对账
@@ -915,8 +914,8 @@ namespace DordaVik.FormSetter {
             AddDGVColumn(dgv, "总量单位", "drugTotlcntEmp", 250);
             AddDGVColumn(dgv, "剂量", "sinDoscnt", 250);
             AddDGVColumn(dgv, "剂量单位", "sinDosunt", 250);
-            AddDGVColumn(dgv, "给药方法编码", "usedFrquCodg", 250);
-            AddDGVColumn(dgv, "给药方法名称", "usedFrquName", 250);
+            AddDGVColumn(dgv, "使用频次编码", "usedFrquCodg", 250);
+            AddDGVColumn(dgv, "使用频次名称", "usedFrquName", 250);
             AddDGVColumn(dgv, "医院审批标志", "hospApprFlag", 250);
         }
         /// <summary>
@@ -1036,23 +1035,21 @@ namespace DordaVik.FormSetter {
         /// </summary>
         public void SetHeaderTextOfPresDetlListInfo(DataGridView dgv)
         {
-            // Header text and bound field follow separate orders in this list. The value shown
-            // under a header is the one from the field named in that same call.
             dgv.AutoGenerateColumns = false;
             dgv.Columns.Clear();
-            AddDGVColumn(dgv, "医保处方号", "medListCodg", 80);
-            AddDGVColumn(dgv, "定点医疗机构编号", "fixmedinsHilistId", 100);
-            AddDGVColumn(dgv, "定点医疗机构名称", "hospPrepFlag", 200);
-            AddDGVColumn(dgv, "长期处方标志", "rxItemTypeCode", 100);
-            AddDGVColumn(dgv, "开方时间", "rxItemTypeName", 100);
-            AddDGVColumn(dgv, "医保处方状态编码", "tcmdrugTypeName", 70);
-            AddDGVColumn(dgv, "医保处方状态名称", "tcmdrugTypeCode", 70);
-            AddDGVColumn(dgv, "处方类别编号", "tcmherbFoote", 70);
-            AddDGVColumn(dgv, "处方类别名称", "mednTypeCode", 70);
-            AddDGVColumn(dgv, "医保处方使用状态编码", "mednTypeName", 70);
-            AddDGVColumn(dgv, "医保处方使用状态名称", "mainMedcFlag", 70);
-            AddDGVColumn(dgv, "处方有效天数", "urgtFlag", 70);
-            AddDGVColumn(dgv, "有效截止时间", "basMednFlag", 70);
+            AddDGVColumn(dgv, "医疗目录编码", "medListCodg", 80);
+            AddDGVColumn(dgv, "定点医药机构目录编号", "fixmedinsHilistId", 100);
+            AddDGVColumn(dgv, "医疗机构制剂标志", "hospPrepFlag", 200);
+            AddDGVColumn(dgv, "处方项目分类代码", "rxItemTypeCode", 100);
+            AddDGVColumn(dgv, "处方项目分类名称", "rxItemTypeName", 100);
+            AddDGVColumn(dgv, "中药类别名称", "tcmdrugTypeName", 70);
+            AddDGVColumn(dgv, "中药类别代码", "tcmdrugTypeCode", 70);
+            AddDGVColumn(dgv, "草药脚注", "tcmherbFoote", 70);
+            AddDGVColumn(dgv, "药物类型代码", "mednTypeCode", 70);
+            AddDGVColumn(dgv, "药物类型", "mednTypeName", 70);
+            AddDGVColumn(dgv, "主要用药标志", "mainMedcFlag", 70);
+            AddDGVColumn(dgv, "加急标志", "urgtFlag", 70);
+            AddDGVColumn(dgv, "基本药物标志", "basMednFlag", 70);
             AddDGVColumn(dgv, "是否进口药品", "impDrugFlag", 70);
             AddDGVColumn(dgv, "药品商品名", "drugProdname", 70);
             AddDGVColumn(dgv, "通用名编码", "gennameCodg", 70);
