@@ -5,7 +5,7 @@ using Xunit;
 namespace DordaVik.Tests
 {
     /// <summary>
-    /// AgentFun's dialogs and message boxes (issue 10).
+    /// AgentFun's dialogs and message boxes.
     /// </summary>
     public class AgentFunTests
     {

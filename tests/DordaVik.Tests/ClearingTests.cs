@@ -11,7 +11,7 @@ using Xunit;
 namespace DordaVik.Tests
 {
     /// <summary>
-    /// AgentFun CheckAndClearing (issue 8): each tab of the check and clearing screen on the
+    /// AgentFun CheckAndClearing: each tab of the check and clearing screen on the
     /// outpatient settlement JSMZ2001 that the M5 example makes (李四, insurance type 390).
     /// </summary>
     public class ClearingTests

@@ -7,7 +7,7 @@ using Xunit;
 namespace DordaVik.Tests
 {
     /// <summary>
-    /// Init, Download and PlatformDirectConnect (issue 2), and the sign-in rule they rest on.
+    /// Init, Download and PlatformDirectConnect, and the sign-in rule they rest on.
     /// </summary>
     public class CoreJobTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 namespace DordaVik.Tests
 {
     /// <summary>
-    /// Settlement Z4, Z4C, Z5, Z5C (issue 6) on the inpatient 张三, registered and charged for each test.
+    /// Settlement Z4, Z4C, Z5, Z5C on the inpatient 张三, registered and charged for each test.
     /// </summary>
     public class InpatientSettlementTests
     {

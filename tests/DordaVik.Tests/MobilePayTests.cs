@@ -5,8 +5,8 @@ using Xunit;
 namespace DordaVik.Tests
 {
     /// <summary>
-    /// Mobile-payment settlement M6, M6Confirm, M6C and M6CallBack (issue 7) against the /mp stand-in.
-    /// Confirm, the refund and the callback record through the platform and HIS services of issue 5.
+    /// Mobile-payment settlement M6, M6Confirm, M6C and M6CallBack against the /mp stand-in.
+    /// Confirm, the refund and the callback record through the platform and HIS services of the outpatient settlement.
     /// </summary>
     public class MobilePayTests
     {

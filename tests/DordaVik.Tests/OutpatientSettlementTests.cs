@@ -40,7 +40,7 @@ namespace DordaVik.Tests
     }
 
     /// <summary>
-    /// Settlement M4, M5, M5C (issue 5): the outpatient 李四, HIS admission 2001, visit MZ2001.
+    /// Settlement M4, M5, M5C: the outpatient 李四, HIS admission 2001, visit MZ2001.
     /// </summary>
     public class OutpatientSettlementTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 namespace DordaVik.Tests
 {
     /// <summary>
-    /// GetPatientInfo M1 and Z1 (issue 3): card read, the person shown, the name check.
+    /// GetPatientInfo M1 and Z1: card read, the person shown, the name check.
     /// </summary>
     public class PatientInfoTests
     {

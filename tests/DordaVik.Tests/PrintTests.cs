@@ -9,7 +9,7 @@ using Xunit;
 namespace DordaVik.Tests
 {
     /// <summary>
-    /// AgentFun Print (issue 9): the bill of 李四's settlement JSMZ2001 (M5), which the center's
+    /// AgentFun Print: the bill of 李四's settlement JSMZ2001 (M5), which the center's
     /// stand-in answers as a PDF. This machine has no printer (no lp), so each print ends in the
     /// message box that says so, and the saved PDF is the result.
     /// </summary>

@@ -71,7 +71,7 @@ namespace DordaVik.Tests
     }
 
     /// <summary>
-    /// Register Z2, Z2C, Z6C and FeeUpload Z3, Z3C (issue 4).
+    /// Register Z2, Z2C, Z6C and FeeUpload Z3, Z3C.
     /// </summary>
     public class RegisterFeeTests
     {
