@@ -1023,7 +1023,7 @@ namespace DordaVik
                         JObject joResStt = mIS.QuerySettlementInfo(joQSett);
                         Variables.Global.pat.insuplc_admdvs = JsonHelper.getDestValue(joResStt, "result.data[0].insuplc_admdvs");
 
-                        string sMdtrt;
+                        string sSettlID;
                         // 先取消结算交易
                         if (cBus.cancleSettlement("2208", out errMsg) != 0)
                         {
@@ -1043,7 +1043,7 @@ namespace DordaVik
                                     // below to skip the centre fee and registration reversal after
                                     // a forced cancel. It is still passed to mIS.cancleSettlement
                                     // as the settlement argument.
-                                    sMdtrt = "YC";
+                                    sSettlID = "YC";
                                 }
                                 else
                                 {
@@ -1101,20 +1101,20 @@ namespace DordaVik
                         {
                             // On success, the settlement ID returned by the centre is the one used
                             // to cancel the platform record.
-                            sMdtrt = JsonHelper.getDestValue(JObject.Parse(errMsg), "output.setlinfo.setl_id");
+                            sSettlID = JsonHelper.getDestValue(JObject.Parse(errMsg), "output.setlinfo.setl_id");
                         }
 
 
                         // 取消平台的结算信息
-                        if (mIS.cancleSettlement(sMdtrt, out errMsg) != 0)  // 取消云平台结算信息
+                        if (mIS.cancleSettlement(sSettlID, out errMsg) != 0)  // 取消云平台结算信息
                         {
                             outParam = JsonHelper.setExceptionJson(-1, "取消平台结算信息", errMsg).ToString();
-                            if (sMdtrt != "YC") return outParam;
+                            if (sSettlID != "YC") return outParam;
                         }
 
                         // After a forced cancel ("YC"), the centre fee upload and the registration
                         // are not reversed. Only the platform settlement and HIS are cleared.
-                        if (sMdtrt != "YC")
+                        if (sSettlID != "YC")
                         {
                             // 先删除费用上传记录
                             if (cBus.cancleFeeUpload("2205", out errMsg) != 0)
@@ -1372,10 +1372,10 @@ namespace DordaVik
                             System.Windows.Forms.MessageBox.Show(errMsg);
                         }
 
-                        JObject jnObj = JObject.Parse(JsonHelper.getDestValue(joChargeZ5Res, "output.setlinfo"));
+                        JObject joSettleInfoZ5 = JObject.Parse(JsonHelper.getDestValue(joChargeZ5Res, "output.setlinfo"));
 
                         // 返回医保结算信息
-                        if (hIS.returnInpatSettlementInfo(joParam, jnObj, out errMsg) != 0)
+                        if (hIS.returnInpatSettlementInfo(joParam, joSettleInfoZ5, out errMsg) != 0)
                         {
                             outParam = JsonHelper.setExceptionJson(-1, "返回结算信息给HIS", errMsg).ToString();
                             return outParam;
@@ -1455,10 +1455,10 @@ namespace DordaVik
 
                         // The centre reply carries the settlement ID used to cancel the platform
                         // record.
-                        string sMdtrt1 = JsonHelper.getDestValue(JObject.Parse(errMsg), "output.setlinfo.setl_id");
+                        string sSettlID1 = JsonHelper.getDestValue(JObject.Parse(errMsg), "output.setlinfo.setl_id");
 
                         // 取消平台的结算信息
-                        if (mIS.cancleSettlement(sMdtrt1, out errMsg) != 0) // 取消云平台结算信息
+                        if (mIS.cancleSettlement(sSettlID1, out errMsg) != 0) // 取消云平台结算信息
                         {
                             outParam = JsonHelper.setExceptionJson(-1, "中心结算取消成功，医保平台结算信息取消失败！", errMsg).ToString();
                             return outParam;
@@ -1695,9 +1695,9 @@ namespace DordaVik
 
                 // The centre request body carries only the "data" node of the first parameter. The
                 // catalogue or dictionary number is taken from "funNO".
-                dynamic joGlobal = new JObject();
+                dynamic joInput = new JObject();
 
-                joGlobal.data = joParam["data"];
+                joInput.data = joParam["data"];
 
                 string funNo = (string)joParam["funNO"];
 
@@ -1705,13 +1705,12 @@ namespace DordaVik
                 switch (businessType)
                 {
                     case "DirectoryDownload":
-                        outParam = JsonHelper.setCenterInpar(funNo, joGlobal.ToString()).ToString();
+                        outParam = JsonHelper.setCenterInpar(funNo, joInput.ToString());
                         outParam = hBus.DownloadDirectory(funNo, outParam).ToString();
                         break;
 
                     case "DictionayDownload":
-                        string intputValue = JsonHelper.setCenterInpar(funNo, joGlobal.ToString()).ToString();
-                        outParam = hBus.downDictionary(intputValue);
+                        outParam = hBus.downDictionary(JsonHelper.setCenterInpar(funNo, joInput.ToString()));
                         break;
                 }
 

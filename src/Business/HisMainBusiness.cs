@@ -264,7 +264,7 @@ namespace DordaVik.Business
         public int readCard(out string outParam)
         {
             outParam = "";
-            string psn_cert_no = "";
+            string errMsg = "";
             string filterStr = "";
             // The treatment-area code is reset to this fixed value at the start of every card
             // read. It is passed to CertDecode for electronic vouchers.
@@ -287,7 +287,7 @@ namespace DordaVik.Business
                     {
                         Global.pat.mdtrtcertType = "01";
                         Global.pat.certType = "01";
-                        if (cardReader.CertDecode(chooseCardForm.PatName, Global.user.ID, Global.inf.hospitalNO, Global.pat.mdtrtarea_admvs, out cert, out psn_cert_no) != 0)
+                        if (cardReader.CertDecode(chooseCardForm.PatName, Global.user.ID, Global.inf.hospitalNO, Global.pat.mdtrtarea_admvs, out cert, out errMsg) != 0)
                         {
                             outParam = "调用医保电子凭证失败：" + cert;
                             return -1;
@@ -311,9 +311,9 @@ namespace DordaVik.Business
                     if (chooseCardForm.sP_CertType == "03")
                     {
                         //读取卡信息，卡芯片加密的卡或人员信息数据
-                        if (cardReader.ReadCard(out cert, out psn_cert_no) != 0)
+                        if (cardReader.ReadCard(out cert, out errMsg) != 0)
                         {
-                            outParam = "社保卡读卡异常ReadCardBas：" + psn_cert_no;
+                            outParam = "社保卡读卡异常ReadCardBas：" + errMsg;
                             return -1;
                         }
                         else
@@ -351,9 +351,9 @@ namespace DordaVik.Business
                 JObject infos = new JObject();
                 infos.Add("data", rdParams);
                 JObject authRtn = invoker.invokeCenterService("1101", JsonHelper.setCenterInpar_ReadCard("1101", infos));
-                if (JsonHelper.parseCenterRtnValue(authRtn, out psn_cert_no) != 0)
+                if (JsonHelper.parseCenterRtnValue(authRtn, out errMsg) != 0)
                 {
-                    outParam = "读卡失败：" + psn_cert_no;
+                    outParam = "读卡失败：" + errMsg;
                     return -1;
                 }
                 else
@@ -388,7 +388,7 @@ namespace DordaVik.Business
         public int JSReadCard(string sFYXX, out string outParam)
         {
             outParam = "";
-            string psn_cert_no = "";
+            string errMsg = "";
             string filterStr = "";
             Global.pat.mdtrtarea_admvs = "610199";
             JObject authRtn = new JObject();
@@ -409,7 +409,7 @@ namespace DordaVik.Business
                     {
                         Global.pat.mdtrtcertType = "01";
                         Global.pat.certType = "01";
-                        if (cardReader.CertDecode(chooseCardForm.PatName, Global.user.ID, Global.inf.hospitalNO, Global.pat.mdtrtarea_admvs, out cert, out psn_cert_no) != 0)
+                        if (cardReader.CertDecode(chooseCardForm.PatName, Global.user.ID, Global.inf.hospitalNO, Global.pat.mdtrtarea_admvs, out cert, out errMsg) != 0)
                         {
                             outParam = "调用医保电子凭证失败：" + cert;
                             return -1;
@@ -451,9 +451,9 @@ namespace DordaVik.Business
                     if (chooseCardForm.sP_CertType == "03")
                     {
                         //读取卡信息，卡芯片加密的卡或人员信息数据
-                        if (cardReader.ReadCard(out cert, out psn_cert_no) != 0)
+                        if (cardReader.ReadCard(out cert, out errMsg) != 0)
                         {
-                            outParam = "社保卡读卡异常ReadCard：" + psn_cert_no;
+                            outParam = "社保卡读卡异常ReadCard：" + errMsg;
                             return -1;
                         }
                         else
@@ -464,9 +464,9 @@ namespace DordaVik.Business
                             Global.pat.insuplc_admdvs = tools.getDestPosStrBySpliter(cert, 4, "|");
                             string mdt_certno = cert;
 
-                            if (cardReader.ReaddCard_JS(sFYXX, out cert, out psn_cert_no) != 0)
+                            if (cardReader.ReaddCard_JS(sFYXX, out cert, out errMsg) != 0)
                             {
-                                outParam = "社保卡结算读卡异常ReaddCard_JS：" + psn_cert_no;
+                                outParam = "社保卡结算读卡异常ReaddCard_JS：" + errMsg;
                                 return -1;
                             }
                             else
@@ -503,9 +503,9 @@ namespace DordaVik.Business
                 JObject infos2 = new JObject();
                 infos2.Add("data", CheckInfo);
                 JObject authRtn2 = invoker.invokeCenterService("1101", JsonHelper.setCenterInpar_ReadCard("1101", infos2));
-                if (JsonHelper.parseCenterRtnValue(authRtn2, out psn_cert_no) != 0)
+                if (JsonHelper.parseCenterRtnValue(authRtn2, out errMsg) != 0)
                 {
-                    outParam = "读卡失败：" + psn_cert_no;
+                    outParam = "读卡失败：" + errMsg;
                     return -1;
                 }
                 else
@@ -535,7 +535,7 @@ namespace DordaVik.Business
         public int JSCheckInfo(string sFYXX, out string outParam)
         {
             outParam = "";
-            string psn_cert_no = "";
+            string errMsg = "";
             string filterStr = "";
             Global.pat.mdtrtarea_admvs = "610199";
             ChooseCard chooseCardForm = new ChooseCard();
@@ -552,7 +552,7 @@ namespace DordaVik.Business
                 {
                     Global.pat.mdtrtcertType = "01";
                     Global.pat.certType = "01";
-                    if (cardReader.CertDecode(Global.pat.name, Global.user.ID, Global.inf.hospitalNO, Global.pat.mdtrtarea_admvs, out cert, out psn_cert_no) != 0)
+                    if (cardReader.CertDecode(Global.pat.name, Global.user.ID, Global.inf.hospitalNO, Global.pat.mdtrtarea_admvs, out cert, out errMsg) != 0)
                     {
                         outParam = "调用医保电子凭证失败：" + cert;
                         return -1;
@@ -575,9 +575,9 @@ namespace DordaVik.Business
                     // The ID-card path calls the verification reader with the stored certificate
                     // number and name. The number it returns replaces mdtrtcertNO only after
                     // CheckInfo has been filled.
-                    if (cardReader.ReadIDcard_JS(Global.pat.mdtrtcertNO, Global.pat.name, out cert, out psn_cert_no) != 0)
+                    if (cardReader.ReadIDcard_JS(Global.pat.mdtrtcertNO, Global.pat.name, out cert, out errMsg) != 0)
                     {
-                        outParam = "身份证结算验密异常ReadIDcard_JS：" + psn_cert_no;
+                        outParam = "身份证结算验密异常ReadIDcard_JS：" + errMsg;
                         return -1;
                     }
                     else
@@ -598,9 +598,9 @@ namespace DordaVik.Business
                 if (Global.pat.mdtrtcertType == "03")
                 {
                     //读取卡信息，卡芯片加密的卡或人员信息数据
-                    if (cardReader.ReadCard(out cert, out psn_cert_no) != 0)
+                    if (cardReader.ReadCard(out cert, out errMsg) != 0)
                     {
-                        outParam = "社保卡读卡异常ReadCard：" + psn_cert_no;
+                        outParam = "社保卡读卡异常ReadCard：" + errMsg;
                         return -1;
                     }
                     else
@@ -612,9 +612,9 @@ namespace DordaVik.Business
 
                         string mdt_certno = cert;
 
-                        if (cardReader.ReaddCard_JS(sFYXX, out cert, out psn_cert_no) != 0)
+                        if (cardReader.ReaddCard_JS(sFYXX, out cert, out errMsg) != 0)
                         {
-                            outParam = "社保卡结算验密异常ReaddCard_JS：" + psn_cert_no;
+                            outParam = "社保卡结算验密异常ReaddCard_JS：" + errMsg;
                             return -1;
                         }
                         else
@@ -642,9 +642,9 @@ namespace DordaVik.Business
                 JObject infos = new JObject();
                 infos.Add("data", CheckInfo);
                 JObject authRtn = invoker.invokeCenterService("1101", JsonHelper.setCenterInpar_ReadCard("1101", infos));
-                if (JsonHelper.parseCenterRtnValue(authRtn, out psn_cert_no) != 0)
+                if (JsonHelper.parseCenterRtnValue(authRtn, out errMsg) != 0)
                 {
-                    outParam = "读卡失败：" + psn_cert_no;
+                    outParam = "读卡失败：" + errMsg;
                     return -1;
                 }
                 else
@@ -1765,8 +1765,8 @@ namespace DordaVik.Business
 
                         // Each batch is sent and confirmed before the next one. A failure stops
                         // the loop, and batches already accepted stay at the center.
-                        JObject interparams = invoker.invokeCenterService(funNO, JsonHelper.setCenterInpar(funNO, dataFeeBase.ToString()));
-                        if (JsonHelper.parseCenterRtnValue(interparams, out error) != 0)
+                        JObject joCenterRtn = invoker.invokeCenterService(funNO, JsonHelper.setCenterInpar(funNO, dataFeeBase.ToString()));
+                        if (JsonHelper.parseCenterRtnValue(joCenterRtn, out error) != 0)
                         {
                             outParam = error;
                             return -1;
@@ -1781,7 +1781,7 @@ namespace DordaVik.Business
                             outParam += error;
                             return -1;
                         }
-                        if (mIS.updateFee(JArray.Parse(JsonHelper.getDestValue(interparams, "output.result")), out error) != 0)
+                        if (mIS.updateFee(JArray.Parse(JsonHelper.getDestValue(joCenterRtn, "output.result")), out error) != 0)
                         {
                             outParam += error;
                             return -1;
@@ -2366,9 +2366,9 @@ namespace DordaVik.Business
 
             //3、出院登记
             //3.1调用登记接口2402
-            JObject param_2402 = invoker.invokeCenterService("2402", JsonHelper.setCenterInpar("2402", joDischargeRegister));
+            JObject joRtn_2402 = invoker.invokeCenterService("2402", JsonHelper.setCenterInpar("2402", joDischargeRegister));
             string error;
-            if (JsonHelper.parseCenterRtnValue(param_2402, out error) != 0)
+            if (JsonHelper.parseCenterRtnValue(joRtn_2402, out error) != 0)
             {
                 outParam = JsonHelper.setExceptionJson(-1, "预结算失败：出院登记失败", error).ToString();
                 return -1;

@@ -499,7 +499,7 @@ namespace DordaVik.Forms
             }
         }
 
-        private int Query_2802_A(out JObject joRtn, out string error)
+        private int Revoke_2802_A(out JObject joRtn, out string error)
         {
             error = "";
             joRtn = null;

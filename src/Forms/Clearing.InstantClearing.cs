@@ -19,23 +19,23 @@ namespace DordaVik.Forms
         private int Query_2804_A(out JObject joRtn, out string error)
         {
             error = "";
-            dynamic joRt = new JObject();
+            dynamic jodata = new JObject();
 
-            joRt.clr_stas = "";       // 清算状态
+            jodata.clr_stas = "";       // 清算状态
             // Takes the leading code character of the selected item, so each entry must start with
             // at least one character or Substring throws.
-            joRt.clr_type = cbb_ClrType.Text.Substring(0, 1);       // 清算类别
+            jodata.clr_type = cbb_ClrType.Text.Substring(0, 1);       // 清算类别
             // Clearing method codes are the first two characters; an entry shorter than two
             // characters throws here.
-            joRt.clr_way = cbb_ClrWay.Text.Substring(0, 2);       // 清算方式
-            joRt.clr_type_lv2 = "";      // 清算类别二级类型
-            joRt.clr_optins = tb_Admdvs.Text;      //清算经办机构
-            joRt.clr_ym = dt_DateYM.Value.ToString("yyyyMM");      //清算年月
-            joRt.page_num = "1";      // 传入页码
-            joRt.page_size = "100";      //传入每页数据量
+            jodata.clr_way = cbb_ClrWay.Text.Substring(0, 2);       // 清算方式
+            jodata.clr_type_lv2 = "";      // 清算类别二级类型
+            jodata.clr_optins = tb_Admdvs.Text;      //清算经办机构
+            jodata.clr_ym = dt_DateYM.Value.ToString("yyyyMM");      //清算年月
+            jodata.page_num = "1";      // 传入页码
+            jodata.page_size = "100";      //传入每页数据量
 
             JObject joinput = new JObject();
-            joinput.Add("data", joRt);
+            joinput.Add("data", jodata);
 
             string inputData = JsonHelper.setCenterInpar("2804_A", joinput.ToString());
 
@@ -103,7 +103,7 @@ namespace DordaVik.Forms
                 return;
             }
 
-            if (Query_2802_A(out joRtn, out error) != 0)
+            if (Revoke_2802_A(out joRtn, out error) != 0)
                 MessageBox.Show("即时结算申报撤销失败：" + error);
             else
                 MessageBox.Show("即时结算申报撤销成功");

@@ -114,34 +114,34 @@ namespace DordaVik.Forms
             joData.Add("data", data4center);
             string strInpar = JsonHelper.setCenterInpar("2801_A", joData.ToString());
 
-            JObject jsonOntro = invoker.invokeCenterService("2801_A", strInpar);
-            if (JsonHelper.parseCenterReturnJson(jsonOntro, out error) != 0)
+            JObject joRtn = invoker.invokeCenterService("2801_A", strInpar);
+            if (JsonHelper.parseCenterReturnJson(joRtn, out error) != 0)
                 return -1;
-            JObject outline = new JObject();
-            outline.Add("HospitalDr", Global.inf.hospitalDr);
-            outline.Add("InterfaceDr", Global.inf.interfaceDr);
-            outline.Add("ApplyID", JsonHelper.getDestValue(jsonOntro, "output.result.clr_appy_evt_id"));
-            outline.Add("OccurTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
-            outline.Add("ClrWay", data.Rows[i]["clr_way"].ToString());
-            outline.Add("ClrType", data.Rows[i]["clr_type"].ToString());
-            outline.Add("ClearYearMonth", dpST_2.Value.ToString("yyyyMM"));
-            outline.Add("PersonTime", data.Rows[i]["psntime"].ToString());
-            outline.Add("Sumamt", data.Rows[i]["medfee_sumamt"].ToString());
-            outline.Add("MedAcceptSumamt", data.Rows[i]["med_sumfee"].ToString());
-            outline.Add("FundPay", data.Rows[i]["fund_appy_sum"].ToString());
-            outline.Add("CashPay", data.Rows[i]["cash_payamt"].ToString());
-            outline.Add("AccountPay", data.Rows[i]["acct_pay"].ToString());
+            JObject record = new JObject();
+            record.Add("HospitalDr", Global.inf.hospitalDr);
+            record.Add("InterfaceDr", Global.inf.interfaceDr);
+            record.Add("ApplyID", JsonHelper.getDestValue(joRtn, "output.result.clr_appy_evt_id"));
+            record.Add("OccurTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            record.Add("ClrWay", data.Rows[i]["clr_way"].ToString());
+            record.Add("ClrType", data.Rows[i]["clr_type"].ToString());
+            record.Add("ClearYearMonth", dpST_2.Value.ToString("yyyyMM"));
+            record.Add("PersonTime", data.Rows[i]["psntime"].ToString());
+            record.Add("Sumamt", data.Rows[i]["medfee_sumamt"].ToString());
+            record.Add("MedAcceptSumamt", data.Rows[i]["med_sumfee"].ToString());
+            record.Add("FundPay", data.Rows[i]["fund_appy_sum"].ToString());
+            record.Add("CashPay", data.Rows[i]["cash_payamt"].ToString());
+            record.Add("AccountPay", data.Rows[i]["acct_pay"].ToString());
             // Stored dates widen the picked days to full-day bounds, while the center request
             // above carries date-only strings.
-            outline.Add("Begndate", dpST_2.Value.ToString("yyyy-MM-dd 00:00:00"));
-            outline.Add("Enddate", dpED_2.Value.ToString("yyyy-MM-dd 23:59:59"));
-            outline.Add("OthPlcFlag", 0);
-            outline.Add("ValidFlag", 1);
-            outline.Add("Operator", "0");
-            outline.Add("InsuBusinessID", "2801_A");
+            record.Add("Begndate", dpST_2.Value.ToString("yyyy-MM-dd 00:00:00"));
+            record.Add("Enddate", dpED_2.Value.ToString("yyyy-MM-dd 23:59:59"));
+            record.Add("OthPlcFlag", 0);
+            record.Add("ValidFlag", 1);
+            record.Add("Operator", "0");
+            record.Add("InsuBusinessID", "2801_A");
 
             JArray JArr = new JArray();
-            JArr.Add(outline);
+            JArr.Add(record);
             JObject inpar = new JObject();
             inpar.Add("params", JArr);
             inpar.Add("updateUserID", "0");
@@ -149,10 +149,10 @@ namespace DordaVik.Forms
             inpar.Add("InterfaceDr", Global.inf.interfaceDr);
             inpar.Add("code", "09010067");
             invoker = new InvokeHelper();
-            jsonOntro = invoker.invokeInsuService(inpar.ToString(), "插入即时结算(2801_A)记录");
+            joRtn = invoker.invokeInsuService(inpar.ToString(), "插入即时结算(2801_A)记录");
             // A failure here returns -1 after the center has already accepted the application, so
             // the returned application id is not kept locally.
-            if (JsonHelper.parseIrisRtnValue(jsonOntro, out error) != 0)
+            if (JsonHelper.parseIrisRtnValue(joRtn, out error) != 0)
                 return -1;
             return 0;
         }

@@ -180,8 +180,8 @@ namespace DordaVik.Helper
             {
                 JObject jdata = JObject.Parse(data);
                 string patientName = (string)jdata["input"]["data"]["name"];
-                string recipelNO = (string)jdata["input"]["data"]["setl_id"];
-                string fileName = patientName + "_" + recipelNO + ".pdf";
+                string settlID = (string)jdata["input"]["data"]["setl_id"];
+                string fileName = patientName + "_" + settlID + ".pdf";
                 string filePath = Global.curEvt.path + "\\JSD\\" + fileName;
                 Global.Set.filePath = filePath;
                 if (!Directory.Exists((Global.curEvt.path + "\\JSD")))
