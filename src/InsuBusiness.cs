@@ -1605,7 +1605,7 @@ namespace DordaVik
                             // printed.
                             Variables.Global.pat.adm_Dr = int.Parse(sAdmIDp);
 
-                            JObject joRes6 = SP.UpdateMedInsuUploadData(sAdmIDp, sPersIdp, sMdtrtIdp, SSettlID);
+                            SP.UpdateMedInsuUploadData(sAdmIDp, sPersIdp, sMdtrtIdp, SSettlID);
 
                             SP.btnPrint_Click(null, null);
                         }

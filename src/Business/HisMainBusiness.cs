@@ -1995,8 +1995,8 @@ namespace DordaVik.Business
                     }
                     Global.writeLog(Global.Set.hospitalizationsDays.ToString());
                     Global.writeLog(Global.Set.hospitalizationsTimes.ToString());
-                    Global.writeLog(Global.Set.hisAdmTime.ToString());
-                    Global.writeLog(Global.Set.hisDischargeTime.ToString());
+                    Global.writeLog(Global.Set.hisAdmTime);
+                    Global.writeLog(Global.Set.hisDischargeTime);
                     break;
                 case "M5C":
                     pat.psn_no = JsonHelper.getDestValue(joInparam, "insuAdmObj.psn_no");
@@ -2057,8 +2057,8 @@ namespace DordaVik.Business
                     }
                     Global.writeLog(Global.Set.hospitalizationsDays.ToString());
                     Global.writeLog(Global.Set.hospitalizationsTimes.ToString());
-                    Global.writeLog(Global.Set.hisAdmTime.ToString());
-                    Global.writeLog(Global.Set.hisDischargeTime.ToString());
+                    Global.writeLog(Global.Set.hisAdmTime);
+                    Global.writeLog(Global.Set.hisDischargeTime);
                     break;
                 case "Z4C":
                     pat.psn_no = JsonHelper.getDestValue(joInparam, "insuAdmObj.psn_no");
@@ -2123,8 +2123,8 @@ namespace DordaVik.Business
                     }
                     Global.writeLog(Global.Set.hospitalizationsDays.ToString());
                     Global.writeLog(Global.Set.hospitalizationsTimes.ToString());
-                    Global.writeLog(Global.Set.hisAdmTime.ToString());
-                    Global.writeLog(Global.Set.hisDischargeTime.ToString());
+                    Global.writeLog(Global.Set.hisAdmTime);
+                    Global.writeLog(Global.Set.hisDischargeTime);
                     break;
                 case "Z5C":
                     pat.adm_Dr = int.Parse(JsonHelper.getDestValue(joInparam, "insuAdmObj.admID"));

@@ -255,8 +255,7 @@ namespace DordaVik.Common
                 OutData = Outd.ToString();
                 // PtrToStringAnsi copies the native string into managed memory and returns null
                 // for a zero pointer. The native memory is not released here.
-                string Result = Marshal.PtrToStringAnsi(p);
-                return Result;
+                return Marshal.PtrToStringAnsi(p);
             }
             catch (Exception ex)
             {

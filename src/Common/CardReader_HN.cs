@@ -132,8 +132,7 @@ namespace DordaVik.Common
                 StringBuilder Outd = new StringBuilder(1024);
                 IntPtr p = NationEcTrans(UR, Ind, Outd);
                 OutData = Outd.ToString();
-                string Result = Marshal.PtrToStringAnsi(p);
-                return Result;
+                return Marshal.PtrToStringAnsi(p);
             }
             catch (Exception ex)
             {

@@ -503,7 +503,7 @@ namespace DordaVik.Forms
         {
             error = "";
             joRtn = null;
-            if ((DataTable)this.dgv_2804_A.DataSource == null)
+            if (this.dgv_2804_A.DataSource == null)
             {
                 MessageBox.Show("请先查询该患者就诊处方信息！");
                 return -1;

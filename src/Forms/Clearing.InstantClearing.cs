@@ -97,7 +97,7 @@ namespace DordaVik.Forms
             JObject joRtn = new JObject();
 
             // Cancelling needs a prior successful 2804_A query that has bound the grid.
-            if ((DataTable)dgv_2804_A.DataSource == null)
+            if (dgv_2804_A.DataSource == null)
             {
                 MessageBox.Show("请先查询即时结算申请记录！");
                 return;

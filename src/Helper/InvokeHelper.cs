@@ -37,7 +37,7 @@ namespace DordaVik.Helper
                 // Create a request using a URL that can receive a post.   
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(sURL);
                 // Set the Method property of the request to POST.  
-                byte[] byteArray = Encoding.GetEncoding("UTF-8").GetBytes(data);
+                byte[] byteArray = Encoding.UTF8.GetBytes(data);
                 request.Method = "POST";
                 request.ContentLength = byteArray.Length;
                 request.ContentType = "application/json";
@@ -132,9 +132,7 @@ namespace DordaVik.Helper
                 request.ContentType = "application/json";
                 request.Headers.Add("apikey", Global.inf.AK);
                 request.Accept = "text/html, application/xhtml+xml, */*";
-                // string的转换
-                string strToPost = data;
-                byte[] posts = Encoding.UTF8.GetBytes(strToPost);
+                byte[] posts = Encoding.UTF8.GetBytes(data);
                 request.ContentLength = posts.Length;
                 Stream outstream = request.GetRequestStream();
                 outstream.Write(posts, 0, posts.Length);
@@ -187,7 +185,7 @@ namespace DordaVik.Helper
                 if (!Directory.Exists((Global.curEvt.path + "\\JSD")))
                 {
                     // 创建文件夹
-                    DirectoryInfo di = Directory.CreateDirectory(Global.curEvt.path + "\\JSD");
+                    Directory.CreateDirectory(Global.curEvt.path + "\\JSD");
                 }
 
                 //创建文件
@@ -202,9 +200,7 @@ namespace DordaVik.Helper
                 request.ContentType = "application/json";
                 request.Headers.Add("apikey", "YOUR_API_KEY");
                 request.Accept = "text/html, application/xhtml+xml, */*";
-                // string的转换
-                string strToPost = data;
-                byte[] posts = Encoding.UTF8.GetBytes(strToPost);
+                byte[] posts = Encoding.UTF8.GetBytes(data);
                 request.ContentLength = posts.Length;
                 Stream outstream = request.GetRequestStream();
                 outstream.Write(posts, 0, posts.Length);
@@ -341,7 +337,7 @@ namespace DordaVik.Helper
                 if (!Directory.Exists((Global.curEvt.path + "\\Download")))
                 {
                     // 创建文件夹
-                    DirectoryInfo di = Directory.CreateDirectory(Global.curEvt.path + "\\Download");
+                    Directory.CreateDirectory(Global.curEvt.path + "\\Download");
                 }
 
                 if (File.Exists(filePath))
@@ -359,9 +355,7 @@ namespace DordaVik.Helper
                 request.ContentType = "application/json";
                 request.Headers.Add("apikey", "YOUR_API_KEY");
                 request.Accept = "text/html, application/xhtml+xml, */*";
-                // string的转换
-                string strToPost = data;
-                byte[] posts = Encoding.UTF8.GetBytes(strToPost);
+                byte[] posts = Encoding.UTF8.GetBytes(data);
                 request.ContentLength = posts.Length;
 
                 Stream outstream;
@@ -449,7 +443,7 @@ namespace DordaVik.Helper
             catch (Exception ex)
             {
                 postData = JsonHelper.setExceptionJson(-100, "保存日志异常", ex.Message).ToString();
-                Global.writeLog_Iris("保存日志异常:" + postData.ToString());
+                Global.writeLog_Iris("保存日志异常:" + postData);
             }
         }
 
