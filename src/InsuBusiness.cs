@@ -1406,7 +1406,7 @@ namespace DordaVik
                         // This takes only the first row of the query result. Because the query is
                         // ordered by ID DESC, that row is the newest settlement for this admission
                         // and mdtrt ID. If no row is found, the value comes back empty and the
-                        // comparison above reports a mismatch.
+                        // comparison below reports a mismatch.
                         Variables.Global.pat.SettID_YBJSB = JsonHelper.getDestValue(joResStt5, "result.data[0].SettlementID");
 
                         //为了预防已经到中心退费成功，但HIS查询不到退费记录，需要查询平台的结算id,然后再用该结算ID进行退费，主要是为了防止HIS单边账现象。
